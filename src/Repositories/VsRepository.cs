@@ -55,7 +55,7 @@ ORDER BY vs_time DESC, vs_auto DESC
         public long Save(Vs vs)
         {
             string sql = $@"
-        INSERT INTO Vs (
+        INSERT INTO vs (
             vs_saup, vs_chart, vs_ibymd, vs_ymd, vs_time, vs_teymd, vs_yuhyung, vs_bscode, vs_jinchal,
             vs_suname, vs_jumin, vs_nurse, vs_weymd, vs_hulap1, vs_hulap2, vs_maekbak, vs_cheon, vs_hohup, 
             vs_weight, vs_height, vs_bmi, vs_intake, vs_urine, vs_stools, vs_fluids, vs_blood, vs_aspiration, 
@@ -254,7 +254,7 @@ ORDER BY vs_time DESC, vs_auto DESC
 
             if (sb.Length > 0)
             {
-                sb.Length -= 3;
+                sb.Length -= 1 + System.Environment.NewLine.Length;
             }
 
             sb.AppendLine(" WHERE vs_auto = @Auto;");

@@ -4,11 +4,11 @@ namespace ClickSocketDaemon.Lib.Converters
 {
     public static class TextConterter
     {
-        public static string YuhyungToText(string yuhyung)
+        public static string YuhyungToText(this string yuhyung)
         {
             return modCommon.CodeMyungSeek("유형", yuhyung);
         }
-        public static string WeibguToText(string weibgu)
+        public static string WeibguToText(this string weibgu)
         {
             return weibgu == "1" ? "입원" : "외래";
         }

@@ -1,7 +1,5 @@
 using ClickSocketDaemon.Models;
-using cspMiddleware.Models;
 using Dapper;
-using SocketIOLib.ClinicScore.Dto;
 using SocketIOLib.WebApp.Dto;
 using System.Collections.Generic;
 

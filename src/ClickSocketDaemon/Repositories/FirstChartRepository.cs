@@ -1,5 +1,4 @@
 using ClickSocketDaemon.Models;
-using ChartWebRenew.Lib.Extensions;
 using Dapper;
 using SocketIOLib.WebApp.Dto;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
 using ClickSocketDaemon.Models;
-using ChartWebRenew.Lib.Extensions;
 using cspModels.Cs2002;
-using SocketIOLib.ClinicScore.Dto;
 using System.Collections.Generic;
 
 namespace ClickSocketDaemon.Repositories

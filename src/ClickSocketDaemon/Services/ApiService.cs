@@ -1,5 +1,4 @@
 using ClickSocketDaemon.Models;
-using ClickSocketDaemon.Services.Interfaces;
 using ClickSocketDaemon.Utils;
 using Newtonsoft.Json;
 using System.Net;

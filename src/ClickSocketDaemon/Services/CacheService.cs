@@ -1,4 +1,3 @@
-using ClickSocketDaemon.Services.Interfaces;
 using System;
 using System.Runtime.Caching;
 

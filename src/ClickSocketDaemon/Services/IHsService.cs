@@ -6,6 +6,7 @@ namespace ClickSocketDaemon.Services
 {
     public interface IHsService
     {
+        System.Collections.Generic.IEnumerable<SocketIOType> UseSocketTypes { get; }
         event Action<SocketIOType, string> OnLogging;
 
         event Action<SocketIOType> OnLeaveRoom;

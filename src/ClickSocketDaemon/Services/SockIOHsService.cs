@@ -1,9 +1,7 @@
-using ChartWebRenew.Lib.Exceptions;
 using ClickSocketDaemon.Lib;
 using ClickSocketDaemon.Lib.Serializers;
 using ClickSocketDaemon.Models;
 using ClickSocketDaemon.Repositories;
-using ConvenientLib.UtilitiesForLib.JsonProviderLib;
 using cspModCommon;
 using SocketIOLib;
 using SocketIOLib.QuestionnaireApp;
@@ -135,7 +133,7 @@ namespace ClickSocketDaemon.Services
                 var list = jupsuInjukRepository.FindAll().Select(res =>
                 {                    
                     var egmz = new ExamGumjinList(egRepository.Find(res.Injuk.Auto));
-                    var egmzOrder = new ExamGumjinOrderList(chsMain.ExamGumjinOrderRepository.FindByConditions(res.Jupsu.Auto));
+                    var egmzOrder = new ExamGumjinOrderList(new ExamGumjinOrderRepository().FindByEjAuto(res.Jupsu.Auto));
                     var kinds = egmz.GetKinds(res.Status, egmzOrder);
 
                     var examGeneral = chsMain.ExamGeneralRepository.FindByEiAuto(res.Injuk.Auto);

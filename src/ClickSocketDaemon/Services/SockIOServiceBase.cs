@@ -1,8 +1,4 @@
 using cspLogs.Exceptions;
-using cspMiddleware.Exceptions;
-using cspModels.Models;
-using ClickSocketDaemon.Lib.ChartWebRenewApi;
-using ClickSocketDaemon.Lib.Exceptions;
 using SocketIOLib;
 using SocketIOLib.QuestionnaireApp;
 using SocketIOLib.WebApp.Dto;

@@ -1,5 +1,4 @@
 using ClickSocketDaemon.Models;
-using ClickSocketDaemon.Properties;
 using cspModCommon;
 
 namespace ClickSocketDaemon.Utils

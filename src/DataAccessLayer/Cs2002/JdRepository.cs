@@ -1,6 +1,5 @@
 using cspModels.Cs2002;
 using SocketIOLib.WebApp.Dto;
-using SocketIOLib.Utils;
 
 namespace ClickSocketDaemon.Repositories
 {

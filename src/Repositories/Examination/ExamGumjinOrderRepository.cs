@@ -1,4 +1,3 @@
-using chsMain.Methods.ExamJupsu;
 using cspModels.Cs2002;
 using System.Collections.Generic;
 

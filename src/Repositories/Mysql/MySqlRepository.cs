@@ -4,7 +4,6 @@ using Microsoft.Extensions.DependencyInjection.Extensions;
 using cspModCommon;
 using cspModels.Cs2002;
 using SocketIOLib.WebApp.Dto;
-using SocketIOLib.WebApp.Dto.Browser;
 using ClickSocketDaemon.Repositories;
 using MySql.Data.Types;
 

@@ -51,7 +51,7 @@ namespace ClickSocketDaemon.Services
             {
                 SetNewWards();
             }
-            else if (!wards.Any())
+            else if (wards == null || !wards.Any())
             {
                 SetNewWards();
             }

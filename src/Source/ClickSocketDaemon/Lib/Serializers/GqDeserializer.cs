@@ -1,4 +1,3 @@
-using ClickSocketDaemon.Lib.Class;
 using chsMain.Models;
 using SocketIOLib.QuestionnaireApp.Models;
 using System;

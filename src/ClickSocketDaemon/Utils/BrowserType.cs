@@ -1,0 +1,8 @@
+namespace ClickSocketDaemon.Utils
+{
+    public enum BrowserType
+    {
+        CHROME,
+        MSEDGE
+    }
+}

@@ -1,0 +1,7 @@
+namespace SocketIOLib
+{
+    public class IOLSetting
+    {
+        public string Url { get; set; }
+    }
+}

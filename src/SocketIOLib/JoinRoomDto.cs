@@ -1,0 +1,7 @@
+namespace SocketIOLib
+{
+    public class JoinRoomDto
+    {
+        public string Room { get; set; }
+    }
+}

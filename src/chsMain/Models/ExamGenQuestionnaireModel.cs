@@ -1,0 +1,104 @@
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace chsMain.Models
+{
+    /// <summary>일반검진 문진표 (exam_genquestionnaire)</summary>
+    public class ExamGenQuestionnaireModel
+    {
+        [Column("gq_auto")] public int Auto { get; set; }
+        [Column("gq_eiauto")] public int Eiauto { get; set; }
+        [Column("gq_dis1_1")] public string Dis1_1 { get; set; }
+        [Column("gq_dis1_2")] public string Dis1_2 { get; set; }
+        [Column("gq_dis1_3")] public string Dis1_3 { get; set; }
+        [Column("gq_dis1_4")] public string Dis1_4 { get; set; }
+        [Column("gq_dis1_5")] public string Dis1_5 { get; set; }
+        [Column("gq_dis1_6")] public string Dis1_6 { get; set; }
+        [Column("gq_dis1_7")] public string Dis1_7 { get; set; }
+        [Column("gq_med1_1")] public string Med1_1 { get; set; }
+        [Column("gq_med1_2")] public string Med1_2 { get; set; }
+        [Column("gq_med1_3")] public string Med1_3 { get; set; }
+        [Column("gq_med1_4")] public string Med1_4 { get; set; }
+        [Column("gq_med1_5")] public string Med1_5 { get; set; }
+        [Column("gq_med1_6")] public string Med1_6 { get; set; }
+        [Column("gq_med1_7")] public string Med1_7 { get; set; }
+        [Column("gq_dis2_1")] public string Dis2_1 { get; set; }
+        [Column("gq_dis2_2")] public string Dis2_2 { get; set; }
+        [Column("gq_dis2_3")] public string Dis2_3 { get; set; }
+        [Column("gq_dis2_4")] public string Dis2_4 { get; set; }
+        [Column("gq_dis2_5")] public string Dis2_5 { get; set; }
+        [Column("gq_dis3")] public string Dis3 { get; set; }
+        [Column("gq_smoking4")] public string Smoking4 { get; set; }
+        [Column("gq_smoking4_1")] public string Smoking4_1 { get; set; }
+        [Column("gq_smoking_total4_1")] public string SmokingTotal4_1 { get; set; }
+        [Column("gq_smoking_g4_1")] public string Smokingg4_1 { get; set; }
+        [Column("gq_smoking_y4_1")] public string Smokingy4_1 { get; set; }
+        [Column("gq_smoking5")] public string Smoking5 { get; set; }
+        [Column("gq_smoking5_1")] public string Smoking5_1 { get; set; }
+        [Column("gq_smoking_total5_1")] public string SmokingTotal5_1 { get; set; }
+        [Column("gq_smoking_g5_1")] public string Smokingg5_1 { get; set; }
+        [Column("gq_smoking_y5_1")] public string Smokingy5_1 { get; set; }
+        [Column("gq_smoking6")] public string Smoking6 { get; set; }
+        [Column("gq_smoking6_1")] public string Smoking6_1 { get; set; }
+        [Column("gq_alcohol_jugi")] public string AlcoholJugi { get; set; }
+        [Column("gq_alcohol7")] public string Alcohol7 { get; set; }
+        [Column("gq_beerj7_1")] public string Beerj7_1 { get; set; }
+        [Column("gq_beerb7_1")] public string Beerb7_1 { get; set; }
+        [Column("gq_beerc7_1")] public string Beerc7_1 { get; set; }
+        [Column("gq_beercc7_1")] public string Beercc7_1 { get; set; }
+        [Column("gq_sojuj7_1")] public string Sojuj7_1 { get; set; }
+        [Column("gq_sojub7_1")] public string Sojub7_1 { get; set; }
+        [Column("gq_sojuc7_1")] public string Sojuc7_1 { get; set; }
+        [Column("gq_sojucc7_1")] public string Sojucc7_1 { get; set; }
+        [Column("gq_whiskeyj7_1")] public string Whiskeyj7_1 { get; set; }
+        [Column("gq_whiskeyb7_1")] public string Whiskeyb7_1 { get; set; }
+        [Column("gq_whiskeyc7_1")] public string Whiskeyc7_1 { get; set; }
+        [Column("gq_whiskeycc7_1")] public string Whiskeycc7_1 { get; set; }
+        [Column("gq_makgeollij7_1")] public string Makgeollij7_1 { get; set; }
+        [Column("gq_makgeollib7_1")] public string Makgeollib7_1 { get; set; }
+        [Column("gq_makgeollic7_1")] public string Makgeollic7_1 { get; set; }
+        [Column("gq_makgeollicc7_1")] public string Makgeollicc7_1 { get; set; }
+        [Column("gq_winej7_1")] public string Winej7_1 { get; set; }
+        [Column("gq_wineb7_1")] public string Wineb7_1 { get; set; }
+        [Column("gq_winec7_1")] public string Winec7_1 { get; set; }
+        [Column("gq_winecc7_1")] public string Winecc7_1 { get; set; }
+        [Column("gq_beerj7_2")] public string Beerj7_2 { get; set; }
+        [Column("gq_beerb7_2")] public string Beerb7_2 { get; set; }
+        [Column("gq_beerc7_2")] public string Beerc7_2 { get; set; }
+        [Column("gq_beercc7_2")] public string Beercc7_2 { get; set; }
+        [Column("gq_sojuj7_2")] public string Sojuj7_2 { get; set; }
+        [Column("gq_sojub7_2")] public string Sojub7_2 { get; set; }
+        [Column("gq_sojuc7_2")] public string Sojuc7_2 { get; set; }
+        [Column("gq_sojucc7_2")] public string Sojucc7_2 { get; set; }
+        [Column("gq_whiskeyj7_2")] public string Whiskeyj7_2 { get; set; }
+        [Column("gq_whiskeyb7_2")] public string Whiskeyb7_2 { get; set; }
+        [Column("gq_whiskeyc7_2")] public string Whiskeyc7_2 { get; set; }
+        [Column("gq_whiskeycc7_2")] public string Whiskeycc7_2 { get; set; }
+        [Column("gq_makgeollij7_2")] public string Makgeollij7_2 { get; set; }
+        [Column("gq_makgeollib7_2")] public string Makgeollib7_2 { get; set; }
+        [Column("gq_makgeollic7_2")] public string Makgeollic7_2 { get; set; }
+        [Column("gq_makgeollicc7_2")] public string Makgeollicc7_2 { get; set; }
+        [Column("gq_winej7_2")] public string Winej7_2 { get; set; }
+        [Column("gq_wineb7_2")] public string Wineb7_2 { get; set; }
+        [Column("gq_winec7_2")] public string Winec7_2 { get; set; }
+        [Column("gq_winecc7_2")] public string Winecc7_2 { get; set; }
+        [Column("gq_exday8_1")] public string Exday8_1 { get; set; }
+        [Column("gq_extime8_2")] public string Extime8_2 { get; set; }
+        [Column("gq_exmin8_2")] public string Exmin8_2 { get; set; }
+        [Column("gq_exday9_1")] public string Exday9_1 { get; set; }
+        [Column("gq_extime9_2")] public string Extime9_2 { get; set; }
+        [Column("gq_exmin9_2")] public string Exmin9_2 { get; set; }
+        [Column("gq_exday10")] public string Exday10 { get; set; }
+        [Column("gq_noin1")] public string Noin1 { get; set; }
+        [Column("gq_noin2")] public string Noin2 { get; set; }
+        [Column("gq_noin3_1")] public string Noin3_1 { get; set; }
+        [Column("gq_noin3_2")] public string Noin3_2 { get; set; }
+        [Column("gq_noin3_3")] public string Noin3_3 { get; set; }
+        [Column("gq_noin3_4")] public string Noin3_4 { get; set; }
+        [Column("gq_noin3_5")] public string Noin3_5 { get; set; }
+        [Column("gq_noin3_6")] public string Noin3_6 { get; set; }
+        [Column("gq_noin4")] public string Noin4 { get; set; }
+        [Column("gq_noin5")] public string Noin5 { get; set; }
+        [Column("gq_inuser")] public string Inuser { get; set; }
+        [Column("gq_upuser")] public string Upuser { get; set; }
+    }
+}

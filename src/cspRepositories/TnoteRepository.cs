@@ -1,0 +1,68 @@
+using System.Collections.Generic;
+using ClickSocketDaemon.Repositories;
+using cspModels.Cs2002;
+
+namespace cspRepositories.Cs2002
+{
+    /// <summary>태블릿 노트 (table tnote)</summary>
+    public class TnoteRepository : RepositoryBase<Tnote>, ITnoteRepository
+    {
+        public TnoteRepository() : base("cs2002", "tnote")
+        {
+        }
+
+        /// <summary>차트/일자/종류의 노트. userId가 비어 있으면 작성자와 관계없이 찾습니다.</summary>
+        public Tnote Find(string chart, string ymd, string kind, string userId)
+        {
+            var userFilter = string.IsNullOrEmpty(userId) ? "" : "AND user_id = @userId";
+            string sql = $@"
+SELECT * FROM {Table}
+WHERE chart = @chart
+AND ymd = @ymd
+AND kind = @kind
+{userFilter}
+ORDER BY id DESC
+LIMIT 1";
+            return QueryFirst(sql, new { chart, ymd, kind, userId });
+        }
+
+        public IEnumerable<Tnote> FindByChart(string chart)
+        {
+            string sql = $@"
+SELECT * FROM {Table}
+WHERE chart = @chart
+ORDER BY ymd DESC, id DESC";
+            return Query(sql, new { chart });
+        }
+
+        public long Save(Tnote tnote)
+        {
+            string sql = $@"
+INSERT INTO {Table} (chart, ymd, kind, user_id, indate)
+VALUES (@Chart, @Ymd, @Kind, @UserId, DATE_FORMAT(now(), '%Y%m%d%H%i%s'))";
+            return Execute(sql, tnote);
+        }
+
+        public void Update(Tnote tnote)
+        {
+            string sql = $@"
+UPDATE {Table} SET
+  chart = @Chart,
+  ymd = @Ymd,
+  kind = @Kind,
+  user_id = @UserId,
+  updatedate = DATE_FORMAT(now(), '%Y%m%d%H%i%s')
+WHERE id = @Id";
+            Execute(sql, tnote);
+        }
+
+        /// <summary>노트와 그 페이지들을 함께 삭제합니다.</summary>
+        public void Delete(long id)
+        {
+            string sql = $@"
+DELETE FROM tnote_item WHERE tnote_id = @id;
+DELETE FROM {Table} WHERE id = @id;";
+            Execute(sql, new { id });
+        }
+    }
+}
