@@ -715,7 +715,9 @@ CREATE TABLE IF NOT EXISTS bscode (
 ) DEFAULT CHARSET=utf8mb4;
 
 INSERT IGNORE INTO setup (setup_id, setup137, use_reading) VALUES (1, 'Y', 'N');
-INSERT IGNORE INTO wksetup (wk_saup, wk_yoyangno, wk_sangho, wk_ksetup11) VALUES ('1', '12345678', '클릭병원', 'N');
+INSERT IGNORE INTO wksetup (wk_saup, wk_yoyangno, wk_sangho, wk_ksetup11) VALUES
+  ('1', '12345678', '클릭병원', 'N'),
+  ('2', '12345679', '클릭한방병원', 'Y');
 INSERT IGNORE INTO code (code_group, code_code, code_myung) VALUES
   ('유형', '11', '건강보험'),
   ('유형', '21', '의료급여1종'),

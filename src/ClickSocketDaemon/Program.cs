@@ -11,6 +11,12 @@ namespace ClickSocketDaemon
 {
     public static class Program
     {
+        /// <summary> Mono: System.Web 이 인코더 설정을 읽으면서 앱 설정(appSettings)을 웹 설정으로 바꾸지 않도록 기본 인코더를 지정 </summary>
+        static Program()
+        {
+            System.Web.Util.HttpEncoder.Current = System.Web.Util.HttpEncoder.Default;
+        }
+
         [STAThread]
         public static void Main()
         {

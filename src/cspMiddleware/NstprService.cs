@@ -65,8 +65,8 @@ ORDER BY vs_time, vs_auto", args).ToList();
                 {
                     var vs = vitals.ElementAtOrDefault(i);
                     var slot = i + 1;
-                    values[$"ntpr_bphigh{slot}"] = vs?.Hulap1 ?? "";
-                    values[$"ntpr_bplow{slot}"] = vs?.Hulap2 ?? "";
+                    values[$"ntpr_bphigh{slot}"] = vs?.Hulap2 ?? "";
+                    values[$"ntpr_bplow{slot}"] = vs?.Hulap1 ?? "";
                     values[$"ntpr_pulse{slot}"] = vs?.Maekbak ?? "";
                     values[$"ntpr_respire{slot}"] = vs?.Hohup ?? "";
                     values[$"ntpr_temperature{slot}"] = vs?.Cheon ?? "";
