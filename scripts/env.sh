@@ -36,7 +36,8 @@ load_schema() {
 
 start_stub_server() {
   if ! curl -s -o /dev/null http://127.0.0.1:3100/_log; then
-    (cd "$ROOT/stubs" && nohup node server.js > "$ROOT/stubs/server.log" 2>&1 &)
+    (cd "$ROOT/stubs" && exec node server.js > "$ROOT/stubs/server.log" 2>&1 < /dev/null) &
+    STUB_PID=$!
     for _ in $(seq 30); do curl -s -o /dev/null http://127.0.0.1:3100/_log && break; sleep 0.5; done
   fi
 }
