@@ -7,7 +7,7 @@ ROOT="$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)"
 install_missing() {
   local need=()
   command -v mono >/dev/null || need+=(mono-complete)
-  command -v mysqld >/dev/null || command -v mariadbd >/dev/null || need+=(mariadb-server)
+  [ -x /usr/sbin/mariadbd ] || [ -x /usr/sbin/mysqld ] || need+=(mariadb-server)
   command -v xvfb-run >/dev/null || need+=(xvfb)
   command -v xauth >/dev/null || need+=(xauth)
   [ -d /usr/share/fonts/truetype/nanum ] || need+=(fonts-nanum)
