@@ -216,8 +216,6 @@ CREATE TABLE IF NOT EXISTS piinformation (
   PRIMARY KEY (pi_yoyangkiho, pi_jumin)
 ) DEFAULT CHARSET=utf8mb4;
 
--- nmessage2 (Nmessage2Repository) is created in care.sql (cspCareSupply writes its rows).
-
 -- 동의서 서식 (IlbanFormRepository)
 CREATE TABLE IF NOT EXISTS ilbanform (
   form_code VARCHAR(20) NOT NULL DEFAULT '',
@@ -234,7 +232,8 @@ CREATE TABLE IF NOT EXISTS doctor (
   doctor_name VARCHAR(50) DEFAULT '',
   doctor_myung VARCHAR(50) DEFAULT '',
   doctor_kwamok VARCHAR(20) DEFAULT '',
-  doctor_gumjin VARCHAR(10) DEFAULT ''
+  doctor_gumjin VARCHAR(10) DEFAULT '',
+  doctor_saup VARCHAR(2) NOT NULL DEFAULT '1'
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 활력징후 (VsRepository)
@@ -567,7 +566,7 @@ CREATE TABLE IF NOT EXISTS jy_template (
   KEY ix_jy_chart_ymd (jy_chart, jy_ymd)
 ) DEFAULT CHARSET=utf8mb4;
 
--- 처방 이력 (DdRepository; 테이블명 = modCommon.HistoryTableNameSeek(chart, isHanbang): 'dd', 한방 'hdd' = common.sql 의 CREATE TABLE hdd LIKE dd)
+-- 처방 이력 (DdRepository; 테이블명 = modCommon.HistoryTableNameSeek(chart, isHanbang): 'dd', 한방 'hdd' = 아래 CREATE TABLE hdd LIKE dd)
 CREATE TABLE IF NOT EXISTS dd (
   dd_auto BIGINT AUTO_INCREMENT PRIMARY KEY,
   dd_chart VARCHAR(20) NOT NULL DEFAULT '',
@@ -615,8 +614,6 @@ CREATE TABLE IF NOT EXISTS tnote_item (
   KEY ix_tnote_item_tnote (tnote_id, page)
 ) DEFAULT CHARSET=utf8mb4;
 
-USE cs2002;
-
 -- 건강보험 자격조회 결과 (cspCareSupply.clsCareSupply.FetchPatInfoCert 저장, Nmessage2Repository.UpdateAcceptYn 갱신)
 CREATE TABLE IF NOT EXISTS nmessage2 (
   msg2_auto BIGINT AUTO_INCREMENT PRIMARY KEY,
@@ -637,8 +634,6 @@ CREATE TABLE IF NOT EXISTS nmessage2 (
   msg2_disregprson3 VARCHAR(50) NOT NULL DEFAULT '',
   KEY ix_nmessage2_find (msg2_yoyangkiho, msg2_ymd, msg2_jumin)
 );
-
-USE cs2002;
 
 -- 설정 저장소 (BaseListData.SocketDaemon.ID/PW, SettingsText.SocketDaemonPingDate)
 CREATE TABLE IF NOT EXISTS settings (
@@ -733,11 +728,8 @@ INSERT IGNORE INTO bscode (bs_code, bs_name, bs_ward) VALUES
   ('001', '1병동', '1'),
   ('0010101', '101호', '');
 
--- doctor (cs2002.sql) 에 사업장 컬럼; hdd = 한방 처방 이력 (dd 와 같은 구조)
-ALTER TABLE doctor ADD COLUMN IF NOT EXISTS doctor_saup VARCHAR(2) NOT NULL DEFAULT '1';
+-- hdd = 한방 처방 이력 (dd 와 같은 구조)
 CREATE TABLE IF NOT EXISTS hdd LIKE dd;
-
-USE cs2002;
 
 -- 간호기록 (cspModCommon.NsData)
 CREATE TABLE IF NOT EXISTS ns (
@@ -858,12 +850,10 @@ CREATE TABLE IF NOT EXISTS exam_gumjinorder (
 
 -- 일반검진 판정: 흡연/음주/운동 '2' 는 생활습관 평가 대상
 CREATE TABLE IF NOT EXISTS exam_general (
-    gn_auto BIGINT AUTO_INCREMENT PRIMARY KEY,
-    gn_eiauto BIGINT NOT NULL,
+    gn_eiauto BIGINT NOT NULL PRIMARY KEY,
     gn_j_smoking VARCHAR(1),
     gn_j_alcohol VARCHAR(1),
-    gn_j_exercise VARCHAR(1),
-    UNIQUE KEY uk_gn_eiauto (gn_eiauto)
+    gn_j_exercise VARCHAR(1)
 );
 
 CREATE TABLE IF NOT EXISTS exam_genquestionnaire (
@@ -897,44 +887,35 @@ CREATE TABLE IF NOT EXISTS exam_genquestionnaire (
 );
 
 CREATE TABLE IF NOT EXISTS exam_depression (
-    dp_auto BIGINT AUTO_INCREMENT PRIMARY KEY,
-    dp_eiauto BIGINT NOT NULL,
+    dp_eiauto BIGINT NOT NULL PRIMARY KEY,
     dp_item1 VARCHAR(20), dp_item2 VARCHAR(20), dp_item3 VARCHAR(20), dp_item4 VARCHAR(20),
     dp_item5 VARCHAR(20), dp_item6 VARCHAR(20), dp_item7 VARCHAR(20), dp_item8 VARCHAR(20),
-    dp_item9 VARCHAR(20),
-    UNIQUE KEY uk_dp_eiauto (dp_eiauto)
+    dp_item9 VARCHAR(20)
 );
 
 CREATE TABLE IF NOT EXISTS exam_coglmp (
-    cg_auto BIGINT AUTO_INCREMENT PRIMARY KEY,
-    cg_eiauto BIGINT NOT NULL,
+    cg_eiauto BIGINT NOT NULL PRIMARY KEY,
     cg_item1 VARCHAR(20), cg_item2 VARCHAR(20), cg_item3 VARCHAR(20), cg_item4 VARCHAR(20),
     cg_item5 VARCHAR(20), cg_item6 VARCHAR(20), cg_item7 VARCHAR(20), cg_item8 VARCHAR(20),
     cg_item9 VARCHAR(20), cg_item10 VARCHAR(20), cg_item11 VARCHAR(20), cg_item12 VARCHAR(20),
-    cg_item13 VARCHAR(20), cg_item14 VARCHAR(20), cg_item15 VARCHAR(20),
-    UNIQUE KEY uk_cg_eiauto (cg_eiauto)
+    cg_item13 VARCHAR(20), cg_item14 VARCHAR(20), cg_item15 VARCHAR(20)
 );
 
 CREATE TABLE IF NOT EXISTS exam_smoking (
-    sm_auto BIGINT AUTO_INCREMENT PRIMARY KEY,
-    sm_eiauto BIGINT NOT NULL,
+    sm_eiauto BIGINT NOT NULL PRIMARY KEY,
     sm_item1 VARCHAR(20), sm_item2 VARCHAR(20), sm_item3 VARCHAR(20), sm_item4 VARCHAR(20),
-    sm_item5 VARCHAR(20), sm_item6 VARCHAR(20), sm_item7 VARCHAR(20), sm_item8 VARCHAR(20),
-    UNIQUE KEY uk_sm_eiauto (sm_eiauto)
+    sm_item5 VARCHAR(20), sm_item6 VARCHAR(20), sm_item7 VARCHAR(20), sm_item8 VARCHAR(20)
 );
 
 CREATE TABLE IF NOT EXISTS exam_alcohol (
-    al_auto BIGINT AUTO_INCREMENT PRIMARY KEY,
-    al_eiauto BIGINT NOT NULL,
+    al_eiauto BIGINT NOT NULL PRIMARY KEY,
     al_item1 VARCHAR(20), al_item2_1 VARCHAR(20), al_item2_2 VARCHAR(20), al_item3 VARCHAR(20),
     al_item4 VARCHAR(20), al_item5 VARCHAR(20), al_item6 VARCHAR(20), al_item7 VARCHAR(20),
-    al_item8 VARCHAR(20), al_item9 VARCHAR(20), al_item10 VARCHAR(20),
-    UNIQUE KEY uk_al_eiauto (al_eiauto)
+    al_item8 VARCHAR(20), al_item9 VARCHAR(20), al_item10 VARCHAR(20)
 );
 
 CREATE TABLE IF NOT EXISTS exam_exercise (
-    ex_auto BIGINT AUTO_INCREMENT PRIMARY KEY,
-    ex_eiauto BIGINT NOT NULL,
+    ex_eiauto BIGINT NOT NULL PRIMARY KEY,
     ex_item1_1 VARCHAR(20), ex_item1_2day VARCHAR(20), ex_item1_3time VARCHAR(20), ex_item1_3min VARCHAR(20),
     ex_item1_4 VARCHAR(20), ex_item1_5day VARCHAR(20), ex_item1_6time VARCHAR(20), ex_item1_6min VARCHAR(20),
     ex_item2_1 VARCHAR(20), ex_item2_2day VARCHAR(20), ex_item2_3time VARCHAR(20), ex_item2_3min VARCHAR(20),
@@ -942,29 +923,23 @@ CREATE TABLE IF NOT EXISTS exam_exercise (
     ex_item3_4 VARCHAR(20), ex_item3_5day VARCHAR(20), ex_item3_6time VARCHAR(20), ex_item3_6min VARCHAR(20),
     ex_item4_1time VARCHAR(20), ex_item4_1min VARCHAR(20), ex_item5 VARCHAR(20), ex_item6 VARCHAR(20),
     ex_item7 VARCHAR(20), ex_item8 VARCHAR(20), ex_item9 VARCHAR(20), ex_item10 VARCHAR(20),
-    ex_item11 VARCHAR(20), ex_item12 VARCHAR(20),
-    UNIQUE KEY uk_ex_eiauto (ex_eiauto)
+    ex_item11 VARCHAR(20), ex_item12 VARCHAR(20)
 );
 
 CREATE TABLE IF NOT EXISTS exam_nutrition (
-    nt_auto BIGINT AUTO_INCREMENT PRIMARY KEY,
-    nt_eiauto BIGINT NOT NULL,
+    nt_eiauto BIGINT NOT NULL PRIMARY KEY,
     nt_item1 VARCHAR(20), nt_item2 VARCHAR(20), nt_item3 VARCHAR(20), nt_item4 VARCHAR(20),
     nt_item5 VARCHAR(20), nt_item6 VARCHAR(20), nt_item7 VARCHAR(20), nt_item8 VARCHAR(20),
-    nt_item9 VARCHAR(20), nt_item10 VARCHAR(20), nt_item11 VARCHAR(20),
-    UNIQUE KEY uk_nt_eiauto (nt_eiauto)
+    nt_item9 VARCHAR(20), nt_item10 VARCHAR(20), nt_item11 VARCHAR(20)
 );
 
 CREATE TABLE IF NOT EXISTS exam_overweight (
-    ow_auto BIGINT AUTO_INCREMENT PRIMARY KEY,
-    ow_eiauto BIGINT NOT NULL,
-    ow_item1 VARCHAR(20), ow_item2 VARCHAR(20), ow_item3 VARCHAR(20),
-    UNIQUE KEY uk_ow_eiauto (ow_eiauto)
+    ow_eiauto BIGINT NOT NULL PRIMARY KEY,
+    ow_item1 VARCHAR(20), ow_item2 VARCHAR(20), ow_item3 VARCHAR(20)
 );
 
 CREATE TABLE IF NOT EXISTS exam_cancerquestionnaire (
-    cq_auto BIGINT AUTO_INCREMENT PRIMARY KEY,
-    cq_eiauto BIGINT NOT NULL,
+    cq_eiauto BIGINT NOT NULL PRIMARY KEY,
     cq_sel1 VARCHAR(10), cq_sel1text TEXT, cq_sel2 VARCHAR(10), cq_sel2text TEXT,
     cq_sel3_gc VARCHAR(10), cq_sel3_gc_me VARCHAR(10), cq_sel3_gc_parents VARCHAR(10), cq_sel3_gc_bro VARCHAR(10),
     cq_sel3_gc_sis VARCHAR(10), cq_sel3_gc_kids VARCHAR(10), cq_sel3_bc VARCHAR(10), cq_sel3_bc_me VARCHAR(10),
@@ -987,7 +962,6 @@ CREATE TABLE IF NOT EXISTS exam_cancerquestionnaire (
     cq_sel8_3_chk VARCHAR(10), cq_sel8_4_chk VARCHAR(10), cq_sel8_5_chk VARCHAR(10), cq_sel8_6_chk VARCHAR(10),
     cq_sel9 VARCHAR(10), cq_sel9_age VARCHAR(10), cq_sel10 VARCHAR(10), cq_sel10_age VARCHAR(10),
     cq_sel11 VARCHAR(10), cq_sel12 VARCHAR(10), cq_sel13 VARCHAR(10), cq_sel14 VARCHAR(10),
-    cq_sel15 VARCHAR(10),
-    UNIQUE KEY uk_cq_eiauto (cq_eiauto)
+    cq_sel15 VARCHAR(10)
 );
 

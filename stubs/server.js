@@ -1,5 +1,5 @@
 // Stand-in for the vendor's Socket.IO relay, HS account API and the NHIS qualification service
-// (qualification, mobile-card QR, health-checkup targets): one process on 127.0.0.1, port $PORT or 3100.
+// (qualification, mobile-card QR, health-checkup targets): one process on 127.0.0.1:3100.
 //
 // Relay (namespaces /hs, /desk, /web-app):
 //   - a socket that emits `joinRoom` with a room string joins that room and becomes the room's daemon socket in that
@@ -16,7 +16,7 @@ const http = require('http');
 const path = require('path');
 const { Server } = require('socket.io');
 
-const PORT = Number(process.env.PORT || 3100);
+const PORT = 3100;
 const ACK_TIMEOUT_MS = 25000; // below emit.js's 30 s, so the client sees the TIMEOUT ack
 const requestLog = [];
 
@@ -72,15 +72,9 @@ const server = http.createServer((req, res) => {
     req.on('end', () => {
         const url = req.url.split('?')[0];
         if (req.method === 'GET' && url === '/_log') return send(res, 200, requestLog);
-        let body = {};
         try {
-            body = raw ? JSON.parse(raw) : {};
-        } catch (e) {
-            requestLog.push({ method: req.method, path: url, body: raw });
-            return send(res, 400, { message: 'invalid JSON' });
-        }
-        requestLog.push({ method: req.method, path: url, body });
-        try {
+            const body = raw ? JSON.parse(raw) : {};
+            requestLog.push({ method: req.method, path: url, body });
             const [status, result] = route(req.method, url, body);
             send(res, status, result);
         } catch (e) {

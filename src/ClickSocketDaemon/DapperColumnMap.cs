@@ -9,55 +9,15 @@ namespace ClickSocketDaemon
 {
     public static class DapperColumnMap
     {
-        private static readonly object _lock = new object();
-        private static bool _registered;
-
         public static void Register()
         {
-            lock (_lock)
+            foreach (var type in Assembly.GetExecutingAssembly().GetTypes().Where(t => t.GetProperties().Any(p => p.GetCustomAttribute<ColumnAttribute>() != null)))
             {
-                if (_registered) return;
-
-                Type[] types;
-                try
-                {
-                    types = Assembly.GetExecutingAssembly().GetTypes();
-                }
-                catch (ReflectionTypeLoadException ex)
-                {
-                    types = ex.Types.Where(t => t != null).ToArray();
-                }
-
-                foreach (var type in types.Where(t => t.GetProperties().Any(p => p.GetCustomAttribute<ColumnAttribute>() != null)))
-                {
-                    SqlMapper.SetTypeMap(type, new ColumnTypeMap(type));
-                }
-
-                _registered = true;
+                var defaultMap = new DefaultTypeMap(type);
+                SqlMapper.SetTypeMap(type, new CustomPropertyTypeMap(type, (t, column) =>
+                    t.GetProperties().FirstOrDefault(p => string.Equals(p.GetCustomAttribute<ColumnAttribute>()?.Name, column, StringComparison.OrdinalIgnoreCase))
+                    ?? defaultMap.GetMember(column)?.Property));
             }
-        }
-
-        private sealed class ColumnTypeMap : SqlMapper.ITypeMap
-        {
-            private readonly CustomPropertyTypeMap _columnMap;
-            private readonly DefaultTypeMap _defaultMap;
-
-            public ColumnTypeMap(Type type)
-            {
-                _columnMap = new CustomPropertyTypeMap(type, (t, column) => t.GetProperties().FirstOrDefault(p =>
-                    string.Equals(p.GetCustomAttribute<ColumnAttribute>()?.Name, column, StringComparison.OrdinalIgnoreCase)));
-                _defaultMap = new DefaultTypeMap(type);
-            }
-
-            public ConstructorInfo FindConstructor(string[] names, Type[] types) => _defaultMap.FindConstructor(names, types);
-
-            public ConstructorInfo FindExplicitConstructor() => _defaultMap.FindExplicitConstructor();
-
-            public SqlMapper.IMemberMap GetConstructorParameter(ConstructorInfo constructor, string columnName) =>
-                _defaultMap.GetConstructorParameter(constructor, columnName);
-
-            public SqlMapper.IMemberMap GetMember(string columnName) =>
-                _columnMap.GetMember(columnName) ?? _defaultMap.GetMember(columnName);
         }
     }
 }

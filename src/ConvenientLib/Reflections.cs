@@ -10,35 +10,16 @@ namespace ConvenientLib.Common.Reflections
             return FindProperty(obj, propertyName).GetValue(obj);
         }
 
-        /// <summary>값의 형식이 속성 형식과 다르면 속성 형식으로 변환해서 넣습니다.</summary>
+        /// <summary>호출하는 곳은 string 속성끼리 값을 옮깁니다 (변환 없음).</summary>
         public static void SetPropertyValue(this object obj, string propertyName, object value)
         {
-            var property = FindProperty(obj, propertyName);
-            property.SetValue(obj, ConvertTo(value, property.PropertyType));
+            FindProperty(obj, propertyName).SetValue(obj, value);
         }
 
         private static PropertyInfo FindProperty(object obj, string propertyName)
         {
-            if (obj == null)
-            {
-                throw new ArgumentNullException(nameof(obj));
-            }
             return obj.GetType().GetProperty(propertyName)
                 ?? throw new ArgumentException($"{obj.GetType().Name}에 {propertyName} 속성이 없습니다.", nameof(propertyName));
-        }
-
-        private static object ConvertTo(object value, Type type)
-        {
-            var targetType = Nullable.GetUnderlyingType(type) ?? type;
-            if (value == null || (value is string text && text.Length == 0 && targetType != typeof(string)))
-            {
-                return type.IsValueType && Nullable.GetUnderlyingType(type) == null ? Activator.CreateInstance(type) : null;
-            }
-            if (targetType.IsInstanceOfType(value))
-            {
-                return value;
-            }
-            return Convert.ChangeType(value, targetType, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }

@@ -33,6 +33,17 @@ namespace cspCareSupply
             }
         }
 
+        /// <summary> 성공이면 본문을 T 로, 실패면 errorMessage 로 예외 </summary>
+        internal static async Task<T> PostOrThrowAsync<T>(string path, object body) where T : new()
+        {
+            var (ok, text) = await PostAsync(path, body).ConfigureAwait(false);
+            if (!ok)
+            {
+                throw new Exception(ErrorMessage(text));
+            }
+            return Deserialize<T>(text);
+        }
+
         /// <summary> 오류 응답 본문의 errorMessage </summary>
         internal static string ErrorMessage(string body)
         {

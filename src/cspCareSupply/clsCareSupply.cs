@@ -1,7 +1,6 @@
 using ClickSocketDaemon.Repositories;
 using ClickSocketDaemon.Utils;
 using cspModCommon;
-using Dapper;
 using System;
 
 namespace cspCareSupply
@@ -43,16 +42,11 @@ namespace cspCareSupply
         /// <summary> 자격조회 후 nmessage2 에 저장하고, 개인정보 동의 여부를 함께 돌려준다. 조회 실패 시 예외(errorMessage). </summary>
         public (modCareSupply.Msg2Record msg2, bool isConsented) FetchPatInfoCert(PatInfoCertDto dto)
         {
-            var (ok, body) = NhisClient.PostAsync("/qualification", new { jumin = dto.Jumin, suname = dto.Suname }).GetAwaiter().GetResult();
-            if (!ok)
-            {
-                throw new Exception(NhisClient.ErrorMessage(body));
-            }
-            var msg2 = NhisClient.Deserialize<modCareSupply.Msg2Record>(body);
+            var msg2 = NhisClient.PostOrThrowAsync<modCareSupply.Msg2Record>("/qualification", new { jumin = dto.Jumin, suname = dto.Suname }).GetAwaiter().GetResult();
 
             var ymd = DateTime.Now.ToString("yyyyMMdd");
             var jinchal = dto.Jinchal ?? "";
-            var saup = jinchal == "" ? "" : DoctorData.GetSaup(jinchal, ymd);
+            var saup = DoctorData.GetSaup(jinchal, ymd);
             // Nmessage2Repository.UpdateAcceptYn / PiInformation 과 같은 요양기관번호
             var yoyangkiho = TextConvertUtil.SaupToYoyangkiho(saup);
 
@@ -67,15 +61,11 @@ VALUES
   @yoyangkiho, @ymd, {modCommon.Encryptsql(dto.Jumin)}, @saup, @jinchal, @Chart, @Suname, '',
   @Yuhyung, @sedaejuNm, @Jongbl, @asylmSym, @protAdminSym, @disRegPrson1, @disRegPrson3
 )";
-            using (var con = MyConnection.CreateConnection())
+            MyConnection.Execute(sql, new
             {
-                con.ChangeDatabase("cs2002");
-                con.Execute(sql, new
-                {
-                    yoyangkiho, ymd, saup, jinchal, Chart = dto.Chart ?? "", Suname = dto.Suname ?? "",
-                    msg2.Yuhyung, msg2.sedaejuNm, msg2.Jongbl, msg2.asylmSym, msg2.protAdminSym, msg2.disRegPrson1, msg2.disRegPrson3
-                });
-            }
+                yoyangkiho, ymd, saup, jinchal, Chart = dto.Chart ?? "", Suname = dto.Suname ?? "",
+                msg2.Yuhyung, msg2.sedaejuNm, msg2.Jongbl, msg2.asylmSym, msg2.protAdminSym, msg2.disRegPrson1, msg2.disRegPrson3
+            });
 
             var isConsented = new PiInformationRepository().Exists(yoyangkiho, dto.Jumin);
             return (msg2, isConsented);

@@ -1,5 +1,4 @@
 using cspCareSupply;
-using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
@@ -33,14 +32,9 @@ namespace cspEMRJupsu
     public static class HsApi
     {
         /// <summary> 건강검진 대상 조회. 실패 시 예외(errorMessage). </summary>
-        public static async Task<CheckExamResult> FetchCheckExam(CheckExamArgs args)
+        public static Task<CheckExamResult> FetchCheckExam(CheckExamArgs args)
         {
-            var (ok, body) = await NhisClient.PostAsync("/checkup", new { jumin = args.Jumin, suname = args.Suname, ymd = args.Ymd }).ConfigureAwait(false);
-            if (!ok)
-            {
-                throw new Exception(NhisClient.ErrorMessage(body));
-            }
-            return NhisClient.Deserialize<CheckExamResult>(body);
+            return NhisClient.PostOrThrowAsync<CheckExamResult>("/checkup", new { jumin = args.Jumin, suname = args.Suname, ymd = args.Ymd });
         }
     }
 }

@@ -77,11 +77,7 @@ ORDER BY vs_time, vs_auto", args).ToList();
                     values[$"ntpr_glucosetime{slot}"] = glucose?.Time ?? "";
                 }
 
-                var param = new DynamicParameters();
-                foreach (var value in values)
-                {
-                    param.Add(value.Key, value.Value);
-                }
+                var param = new DynamicParameters(values);
                 param.Add("chart", args.Chart);
                 param.Add("ymd", args.Ymd);
 

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using System.Threading;
 using AutoMapper;
-using Dapper;
 
 namespace cspModCommon
 {
@@ -18,12 +17,9 @@ namespace cspModCommon
 
         public bool Exists(string database, string table)
         {
-            using (var connection = MyConnection.CreateConnection())
-            {
-                return connection.ExecuteScalar<long>(
-                    "SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = @database AND TABLE_NAME = @table",
-                    new { database, table }) > 0;
-            }
+            return MyConnection.QueryFirst<long>(
+                "SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = @database AND TABLE_NAME = @table",
+                new { database, table }) > 0;
         }
     }
 
@@ -48,22 +44,16 @@ namespace cspModCommon
     {
         internal static string Read(string section, string key)
         {
-            using (var connection = MyConnection.CreateConnection())
-            {
-                return connection.QueryFirstOrDefault<string>(
-                    "SELECT set_value FROM settings WHERE set_section = @section AND set_key = @key",
-                    new { section, key }) ?? "";
-            }
+            return MyConnection.QueryFirst<string>(
+                "SELECT set_value FROM settings WHERE set_section = @section AND set_key = @key",
+                new { section, key }) ?? "";
         }
 
         internal static void Write(string section, string key, string value)
         {
-            using (var connection = MyConnection.CreateConnection())
-            {
-                connection.Execute(@"
+            MyConnection.Execute(@"
 INSERT INTO settings (set_section, set_key, set_value) VALUES (@section, @key, @value)
 ON DUPLICATE KEY UPDATE set_value = @value", new { section, key, value = value ?? "" });
-            }
         }
     }
 
@@ -103,15 +93,9 @@ ON DUPLICATE KEY UPDATE set_value = @value", new { section, key, value = value ?
     /// <summary>경혈 (table hhy)</summary>
     public static class HhyRepository
     {
-        private static readonly Lazy<Dictionary<string, string>> _names = new Lazy<Dictionary<string, string>>(() =>
-        {
-            using (var connection = MyConnection.CreateConnection())
-            {
-                return connection.Query<(string Code, string Myung)>("SELECT hy_code, hy_myung FROM hhy")
-                    .GroupBy(row => row.Code ?? "")
-                    .ToDictionary(g => g.Key, g => g.First().Myung ?? "");
-            }
-        }, LazyThreadSafetyMode.PublicationOnly);
+        private static readonly Lazy<Dictionary<string, string>> _names = new Lazy<Dictionary<string, string>>(
+            () => MyConnection.Query<(string, string)>("SELECT hy_code, hy_myung FROM hhy").ToCodeNames(),
+            LazyThreadSafetyMode.PublicationOnly);
 
         public static string GetHyMyung(string hyulCode)
         {
@@ -152,38 +136,23 @@ ON DUPLICATE KEY UPDATE set_value = @value", new { section, key, value = value ?
     {
         public static void Save(string database, string table, SaveLogKind kind, string userId, string where)
         {
-            string kindText;
-            switch (kind)
-            {
-                case SaveLogKind.Insert:
-                case SaveLogKind.TYPE_INSERT:
-                    kindText = "INSERT";
-                    break;
-                case SaveLogKind.Update:
-                case SaveLogKind.TYPE_UPDATE:
-                    kindText = "UPDATE";
-                    break;
-                default:
-                    kindText = "DELETE";
-                    break;
-            }
+            var kindText = kind == SaveLogKind.Insert || kind == SaveLogKind.TYPE_INSERT ? "INSERT"
+                : kind == SaveLogKind.Update || kind == SaveLogKind.TYPE_UPDATE ? "UPDATE"
+                : "DELETE";
 
             var now = DateTime.Now;
-            using (var connection = MyConnection.CreateConnection())
-            {
-                connection.Execute(@"
+            MyConnection.Execute(@"
 INSERT INTO cslog (log_ymd, log_time, log_database, log_table, log_kind, log_userid, log_where)
 VALUES (@ymd, @time, @database, @table, @kindText, @userId, @where)", new
-                {
-                    ymd = now.ToString("yyyyMMdd"),
-                    time = now.ToString("HHmmss"),
-                    database,
-                    table,
-                    kindText,
-                    userId = userId ?? "",
-                    where = where ?? ""
-                });
-            }
+            {
+                ymd = now.ToString("yyyyMMdd"),
+                time = now.ToString("HHmmss"),
+                database,
+                table,
+                kindText,
+                userId = userId ?? "",
+                where
+            });
         }
     }
 
@@ -204,7 +173,7 @@ VALUES (@ymd, @time, @database, @table, @kindText, @userId, @where)", new
         public static IEnumerable<TDest> MapEnumerable<TSrc, TDest>(IEnumerable<TSrc> source)
         {
             var mapper = Holder<TSrc, TDest>.Mapper;
-            return (source ?? Enumerable.Empty<TSrc>()).Select(item => mapper.Map<TSrc, TDest>(item)).ToList();
+            return source.Select(item => mapper.Map<TSrc, TDest>(item)).ToList();
         }
     }
 }

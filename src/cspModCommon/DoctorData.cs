@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Dapper;
 
 namespace cspModCommon
 {
@@ -42,11 +41,8 @@ FROM doctor";
 
         private static List<DoctorModel> Load(string doctorCode)
         {
-            using (var connection = MyConnection.CreateConnection())
-            {
-                var sql = doctorCode == null ? SelectSql : SelectSql + " WHERE doctor_code = @doctorCode";
-                return connection.Query<DoctorModel>(sql, new { doctorCode }).ToList();
-            }
+            var sql = doctorCode == null ? SelectSql : SelectSql + " WHERE doctor_code = @doctorCode";
+            return MyConnection.Query<DoctorModel>(sql, new { doctorCode });
         }
 
         /// <summary>ymd에 유효한 행 (doctor_ymd ≤ ymd, 중지일 없음 또는 ≥ ymd), 없으면 그 코드의 최근 행</summary>
@@ -73,12 +69,10 @@ FROM doctor";
             return FindRow(doctorCode, ymd)?.saup ?? "";
         }
 
-        /// <summary>의사들의 사업장 목록 (ymd가 있으면 그날 진료하는 의사만)</summary>
+        /// <summary>의사들의 사업장 목록 (호출하는 곳은 ymd null: 모든 의사)</summary>
         public static IEnumerable<string> GetSaups(string ymd)
         {
             return Load(null)
-                .Where(row => string.IsNullOrEmpty(ymd) || (string.CompareOrdinal(row.ymd ?? "", ymd) <= 0
-                    && (string.IsNullOrEmpty(row.jungji) || string.CompareOrdinal(row.jungji, ymd) >= 0)))
                 .Select(row => row.saup ?? "")
                 .Where(saup => saup != "")
                 .Distinct()

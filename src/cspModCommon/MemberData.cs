@@ -4,7 +4,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
-using Dapper;
 using MySql.Data.MySqlClient;
 
 namespace cspModCommon
@@ -14,32 +13,20 @@ namespace cspModCommon
     {
         public static List<(string Id, string Name)> GetIdAndNames()
         {
-            using (var connection = MyConnection.CreateConnection())
-            {
-                return connection.Query<(string Id, string Name)>("SELECT mem_id, mem_name FROM member ORDER BY mem_id")
-                    .ToList();
-            }
+            return MyConnection.Query<(string Id, string Name)>("SELECT mem_id, mem_name FROM member ORDER BY mem_id");
         }
 
         public static bool VerifyLogin(string id, string password)
         {
             if (string.IsNullOrEmpty(id) || string.IsNullOrEmpty(password)) return false;
 
-            using (var connection = MyConnection.CreateConnection())
-            {
-                var stored = connection.QueryFirstOrDefault<string>(
-                    "SELECT mem_pw FROM member WHERE mem_id = @id", new { id });
-                return stored != null && string.Equals(stored, HashPassword(password), StringComparison.OrdinalIgnoreCase);
-            }
+            var stored = MyConnection.QueryFirst<string>("SELECT mem_pw FROM member WHERE mem_id = @id", new { id });
+            return stored != null && string.Equals(stored, HashPassword(password), StringComparison.OrdinalIgnoreCase);
         }
 
         public static string GetName(string id)
         {
-            using (var connection = MyConnection.CreateConnection())
-            {
-                return connection.QueryFirstOrDefault<string>(
-                    "SELECT mem_name FROM member WHERE mem_id = @id", new { id }) ?? "";
-            }
+            return MyConnection.QueryFirst<string>("SELECT mem_name FROM member WHERE mem_id = @id", new { id }) ?? "";
         }
 
         private static string HashPassword(string password)
@@ -62,18 +49,11 @@ namespace cspModCommon
 
     public static class MemberData
     {
-        /// <summary>사용자 정보 (없으면 null). connection이 null이면 새 연결을 엽니다.</summary>
+        /// <summary>사용자 정보 (없으면 null). 호출하는 곳은 connection null 만 넘깁니다 (새 연결로 조회).</summary>
         public static MemberModel GetModel(string userId, string fields = "*", MySqlConnection connection = null)
         {
-            var sql = $"SELECT {fields} FROM cs2002.member WHERE mem_id = @userId";
-            if (connection != null)
-            {
-                return connection.QueryFirstOrDefault<MemberModel>(sql, new { userId });
-            }
-            using (var newConnection = MyConnection.CreateConnection())
-            {
-                return newConnection.QueryFirstOrDefault<MemberModel>(sql, new { userId });
-            }
+            return MyConnection.QueryFirst<MemberModel>($"SELECT {fields} FROM cs2002.member WHERE mem_id = @userId",
+                new { userId });
         }
     }
 }

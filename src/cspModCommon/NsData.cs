@@ -1,21 +1,15 @@
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
-using System.Linq;
-using Dapper;
 
 namespace cspModCommon
 {
     /// <summary>간호기록 (table ns)</summary>
     public static class NsData
     {
+        /// <summary>호출하는 곳은 includeDeleted false 만 넘깁니다 (삭제된 행 제외).</summary>
         public static IEnumerable<NsRow> GetList(string fields, string where, bool includeDeleted)
         {
-            var dcFilter = includeDeleted ? "" : "AND ns_dc <> '1'";
-            var sql = $"SELECT {fields} FROM ns WHERE 1=1 {dcFilter} {where}";
-            using (var connection = MyConnection.CreateConnection())
-            {
-                return connection.Query<NsRow>(sql).ToList();
-            }
+            return MyConnection.Query<NsRow>($"SELECT {fields} FROM ns WHERE ns_dc <> '1' {where}");
         }
     }
 

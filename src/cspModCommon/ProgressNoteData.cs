@@ -1,21 +1,15 @@
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
-using System.Linq;
-using Dapper;
 
 namespace cspModCommon
 {
     /// <summary>경과기록 (table progressnote)</summary>
     public static class ProgressNoteData
     {
+        /// <summary>호출하는 곳은 includeDeleted false 만 넘깁니다 (삭제된 행 제외).</summary>
         public static IEnumerable<ProgressNoteRow> GetList(string fields, string where, bool includeDeleted = false)
         {
-            var dcFilter = includeDeleted ? "" : "AND prog_dc <> '1'";
-            var sql = $"SELECT {fields} FROM progressnote WHERE 1=1 {dcFilter} {where}";
-            using (var connection = MyConnection.CreateConnection())
-            {
-                return connection.Query<ProgressNoteRow>(sql).ToList();
-            }
+            return MyConnection.Query<ProgressNoteRow>($"SELECT {fields} FROM progressnote WHERE prog_dc <> '1' {where}");
         }
     }
 

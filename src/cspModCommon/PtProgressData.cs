@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
-using System.Linq;
-using Dapper;
 
 namespace cspModCommon
 {
@@ -10,11 +8,7 @@ namespace cspModCommon
     {
         public static IEnumerable<PtProgressRow> GetList(string fields, string where)
         {
-            var sql = $"SELECT {fields} FROM ptprogress WHERE 1=1 {where}";
-            using (var connection = MyConnection.CreateConnection())
-            {
-                return connection.Query<PtProgressRow>(sql).ToList();
-            }
+            return MyConnection.Query<PtProgressRow>($"SELECT {fields} FROM ptprogress WHERE 1=1 {where}");
         }
     }
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading;
-using Dapper;
 
 namespace cspModCommon
 {
@@ -25,15 +23,9 @@ namespace cspModCommon
         }
 
         /// <summary>bs_code (병동 3자리, 병실 7자리) → bs_name</summary>
-        private static readonly Lazy<Dictionary<string, string>> _bsNames = new Lazy<Dictionary<string, string>>(() =>
-        {
-            using (var connection = MyConnection.CreateConnection())
-            {
-                return connection.Query<(string Code, string Name)>("SELECT bs_code, bs_name FROM bscode")
-                    .GroupBy(row => row.Code ?? "")
-                    .ToDictionary(g => g.Key, g => g.First().Name ?? "");
-            }
-        }, LazyThreadSafetyMode.PublicationOnly);
+        private static readonly Lazy<Dictionary<string, string>> _bsNames = new Lazy<Dictionary<string, string>>(
+            () => MyConnection.Query<(string, string)>("SELECT bs_code, bs_name FROM bscode").ToCodeNames(),
+            LazyThreadSafetyMode.PublicationOnly);
 
         /// <summary>병상 코드(병동 3 + 병실 4 + 병상 2)의 "병동 병실" 이름</summary>
         public static string GetBsCodeStr_DongSil(string bsCode)
@@ -53,16 +45,13 @@ namespace cspModCommon
         /// <summary>간호단위(사용자의 진찰실 코드)가 보는 병동 코드(3자리) 목록</summary>
         public static List<string> getWards(string jinchal)
         {
-            using (var connection = MyConnection.CreateConnection())
-            {
-                return connection.Query<string>(
-                    "SELECT bs_code FROM bscode WHERE CHAR_LENGTH(bs_code) = 3 AND bs_ward = @jinchal ORDER BY bs_code",
-                    new { jinchal }).ToList();
-            }
+            return MyConnection.Query<string>(
+                "SELECT bs_code FROM bscode WHERE CHAR_LENGTH(bs_code) = 3 AND bs_ward = @jinchal ORDER BY bs_code",
+                new { jinchal });
         }
 
         /// <summary>
-        /// ymd에 입원 중인 chart의 입원 정보 (fields: it 에서 읽을 컬럼, "*" = 전체).
+        /// ymd에 입원 중인 chart의 입원 정보 (fields: it 에서 읽을 컬럼; 호출하는 곳은 "*").
         /// 입원 중이 아니면 chart만 채운 빈 정보(ibYmd = "")를 돌려줍니다.
         /// </summary>
         public static Itch GetIbwonData(string chart, string ymd, string fields)
@@ -73,7 +62,7 @@ SELECT t.it_chart AS chart, t.it_ibymd AS ibYmd, t.it_ibymd AS fymd, t.it_suname
   usf_bsh_conv('bscode', usf_bsh_latestdata(t.it_chart, @ymd, t.it_ibymd)) AS bsCode,
   usf_bsh_conv('jinchal', usf_bsh_latestdata(t.it_chart, @ymd, t.it_ibymd)) AS jinchal
 FROM (
-  SELECT {(string.IsNullOrWhiteSpace(fields) ? "*" : fields)} FROM it
+  SELECT {fields} FROM it
   WHERE it_chart = @chart
   AND it_ibymd <= @ymd
   AND (it_gubun <> '2' OR it_teymd >= @ymd)
@@ -84,15 +73,12 @@ LEFT JOIN ich ON ich.ch_itauto = t.it_auto
   AND (ich.ch_endymd = '' OR ich.ch_endymd >= @ymd)
 ORDER BY t.it_ibymd DESC
 LIMIT 1";
-            using (var connection = MyConnection.CreateConnection())
-            {
-                return connection.QueryFirstOrDefault<Itch>(sql, new { chart, ymd })
-                    ?? new Itch
-                    {
-                        chart = chart, ibYmd = "", fymd = "", suname = "", birthDay = "", sex = "",
-                        saup = "", yuhyung = "", bsCode = "", jinchal = ""
-                    };
-            }
+            return MyConnection.QueryFirst<Itch>(sql, new { chart, ymd })
+                ?? new Itch
+                {
+                    chart = chart, ibYmd = "", fymd = "", suname = "", birthDay = "", sex = "",
+                    saup = "", yuhyung = "", bsCode = "", jinchal = ""
+                };
         }
     }
 }

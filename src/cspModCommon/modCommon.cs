@@ -28,6 +28,38 @@ namespace cspModCommon
             connection.Open();
             return connection;
         }
+
+        /// <summary>새 연결 하나로 읽은 모든 행</summary>
+        internal static List<T> Query<T>(string sql, object param = null)
+        {
+            using (var connection = CreateConnection())
+            {
+                return connection.Query<T>(sql, param).ToList();
+            }
+        }
+
+        /// <summary>새 연결 하나로 읽은 첫 행 (없으면 default)</summary>
+        internal static T QueryFirst<T>(string sql, object param = null)
+        {
+            using (var connection = CreateConnection())
+            {
+                return connection.QueryFirstOrDefault<T>(sql, param);
+            }
+        }
+
+        internal static void Execute(string sql, object param)
+        {
+            using (var connection = CreateConnection())
+            {
+                connection.Execute(sql, param);
+            }
+        }
+
+        /// <summary>(코드, 이름) 행 → 사전: 같은 코드는 첫 행, null 은 ""</summary>
+        internal static Dictionary<string, string> ToCodeNames(this IEnumerable<(string Code, string Name)> rows)
+        {
+            return rows.GroupBy(row => row.Code ?? "").ToDictionary(g => g.Key, g => g.First().Name ?? "");
+        }
     }
 
     /// <summary>병원 설정 (table setup)</summary>
@@ -77,57 +109,48 @@ namespace cspModCommon
 
         private static WsRec LoadSetup()
         {
-            using (var connection = MyConnection.CreateConnection())
+            var row = MyConnection.QueryFirst<(string Setup137, string UseReading)>(
+                "SELECT setup137, use_reading FROM setup ORDER BY setup_id LIMIT 1");
+            return new WsRec
             {
-                var row = connection.QueryFirstOrDefault<(string Setup137, string UseReading)>(
-                    "SELECT setup137, use_reading FROM setup ORDER BY setup_id LIMIT 1");
-                return new WsRec
-                {
-                    Setup137 = row.Setup137 ?? "",
-                    UseReading = row.UseReading == "Y"
-                };
-            }
+                Setup137 = row.Setup137 ?? "",
+                UseReading = row.UseReading == "Y"
+            };
         }
 
         private static WksRec[] LoadWkSetup()
         {
-            using (var connection = MyConnection.CreateConnection())
+            var rows = MyConnection.Query<(string Saup, string Yoyangno, string SangHo, string KSetup11)>(
+                    "SELECT wk_saup, wk_yoyangno, wk_sangho, wk_ksetup11 FROM wksetup")
+                .Select(row => (Saup: int.TryParse(row.Saup, out int saup) ? saup : -1, Row: row))
+                .Where(row => row.Saup >= 0)
+                .ToList();
+            var result = new WksRec[Math.Max(rows.Select(row => row.Saup).DefaultIfEmpty(0).Max() + 1, 2)];
+            foreach (var (saup, row) in rows)
             {
-                var rows = connection.Query<(string Saup, string Yoyangno, string SangHo, string KSetup11)>(
-                    "SELECT wk_saup, wk_yoyangno, wk_sangho, wk_ksetup11 FROM wksetup").ToList();
-                var saups = rows.Select(row => int.TryParse(row.Saup, out int saup) ? saup : -1).ToList();
-                var result = new WksRec[Math.Max(saups.DefaultIfEmpty(0).Max() + 1, 2)];
-                for (int i = 0; i < rows.Count; i++)
+                result[saup] = new WksRec
                 {
-                    if (saups[i] < 0) continue;
-                    result[saups[i]] = new WksRec
-                    {
-                        Yoyangno = rows[i].Yoyangno ?? "",
-                        SangHo = rows[i].SangHo ?? "",
-                        kSetup11 = rows[i].KSetup11 ?? ""
-                    };
-                }
-                return result;
+                    Yoyangno = row.Yoyangno ?? "",
+                    SangHo = row.SangHo ?? "",
+                    kSetup11 = row.KSetup11 ?? ""
+                };
             }
+            return result;
         }
 
         private static Dictionary<string, Dictionary<string, string>> LoadCodes()
         {
-            using (var connection = MyConnection.CreateConnection())
-            {
-                return connection.Query<(string Group, string Code, string Myung)>(
-                        "SELECT code_group, code_code, code_myung FROM code")
-                    .GroupBy(row => row.Group ?? "")
-                    .ToDictionary(g => g.Key, g => g.GroupBy(row => row.Code ?? "")
-                        .ToDictionary(c => c.Key, c => c.First().Myung ?? ""));
-            }
+            return MyConnection.Query<(string Group, string Code, string Myung)>(
+                    "SELECT code_group, code_code, code_myung FROM code")
+                .GroupBy(row => row.Group ?? "")
+                .ToDictionary(g => g.Key, g => g.Select(row => (row.Code, row.Myung)).ToCodeNames());
         }
 
         /// <summary>숫자 자리표시(0) mask로 형식화: ("20240101", "0000-00-00") → "2024-01-01"</summary>
         public static string sFormat(string value, string mask)
         {
             var text = value?.Trim() ?? "";
-            if (text == "" || string.IsNullOrEmpty(mask)) return text;
+            if (text == "") return text;
             if (!text.All(char.IsDigit)) return value;
 
             int placeholders = mask.Count(c => c == '0');
@@ -144,24 +167,19 @@ namespace cspModCommon
         /// <summary>SQL 문자열 리터럴 안에 넣을 값 (따옴표 없이 escape)</summary>
         public static string SqlStr(string value)
         {
-            return SqlStr(value, 0);
+            return (value ?? "").Replace("\\", "\\\\").Replace("'", "''");
         }
 
-        /// <summary>maxLength > 0 이면 그 길이까지만 사용</summary>
+        /// <summary>호출하는 곳은 모두 maxLength 0 (자르지 않음)</summary>
         public static string SqlStr(string value, int maxLength)
         {
-            var text = value ?? "";
-            if (maxLength > 0 && text.Length > maxLength)
-            {
-                text = text.Substring(0, maxLength);
-            }
-            return text.Replace("\\", "\\\\").Replace("'", "''");
+            return SqlStr(value);
         }
 
         public static string CodeMyungSeek(string group, string code)
         {
             if (code == null) return "";
-            return _codes.Value.TryGetValue(group ?? "", out var codes) && codes.TryGetValue(code, out var myung)
+            return _codes.Value.TryGetValue(group, out var codes) && codes.TryGetValue(code, out var myung)
                 ? myung
                 : "";
         }
@@ -181,7 +199,7 @@ namespace cspModCommon
         }
 
         /// <summary>
-        /// 아직 암호문(hex, AES-128-ECB, MySQL 키 접기)인 값을 복호화합니다. key가 비어 있으면 JuminKey.
+        /// 아직 암호문(hex, AES-128-ECB, MySQL 키 접기)인 값을 JuminKey 로 복호화합니다 (호출하는 곳은 key "").
         /// 암호문이 아니면 값을 그대로 돌려줍니다.
         /// </summary>
         public static string DecryptValue(string value, string key)
@@ -191,7 +209,7 @@ namespace cspModCommon
                 return value;
             }
 
-            var keyBytes = Encoding.UTF8.GetBytes(string.IsNullOrEmpty(key) ? JuminKey : key);
+            var keyBytes = Encoding.UTF8.GetBytes(JuminKey);
             var aesKey = new byte[16];
             for (int i = 0; i < keyBytes.Length; i++)
             {
@@ -228,18 +246,14 @@ namespace cspModCommon
         public static T DpQueryFirst<T>(MySqlConnection con, string sql, object param, string database)
         {
             var previous = con.Database;
-            bool changed = !string.IsNullOrEmpty(database) && database != previous;
-            if (changed) con.ChangeDatabase(database);
+            con.ChangeDatabase(database);
             try
             {
                 return con.QueryFirstOrDefault<T>(sql, param);
             }
             finally
             {
-                if (changed && con.State == ConnectionState.Open && !string.IsNullOrEmpty(previous))
-                {
-                    con.ChangeDatabase(previous);
-                }
+                if (con.State == ConnectionState.Open) con.ChangeDatabase(previous);
             }
         }
 
@@ -247,14 +261,8 @@ namespace cspModCommon
         public static string KwamokNameSeek(MySqlConnection con, ref string kwamok)
         {
             kwamok = kwamok?.Trim() ?? "";
-            var kwamoks = _kwamoks;
-            if (kwamoks == null)
-            {
-                kwamoks = con.Query<(string Code, string Name)>("SELECT km_code, km_name FROM cs2002.kwamok")
-                    .GroupBy(row => row.Code ?? "")
-                    .ToDictionary(g => g.Key, g => g.First().Name ?? "");
-                _kwamoks = kwamoks;
-            }
+            var kwamoks = _kwamoks ?? (_kwamoks =
+                con.Query<(string Code, string Name)>("SELECT km_code, km_name FROM cs2002.kwamok").ToCodeNames());
             return kwamoks.TryGetValue(kwamok, out var name) ? name : "";
         }
 
@@ -308,7 +316,6 @@ namespace cspModCommon
             foreach (var rawLine in File.ReadAllLines(path, Encoding.Default))
             {
                 var line = rawLine.Trim();
-                if (line == "" || line.StartsWith(";") || line.StartsWith("#")) continue;
                 if (line.StartsWith("[") && line.EndsWith("]"))
                 {
                     inSection = string.Equals(line.Substring(1, line.Length - 2).Trim(), section,

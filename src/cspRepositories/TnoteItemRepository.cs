@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using ClickSocketDaemon.Repositories;
 using cspModels.Cs2002;
 
@@ -28,10 +27,7 @@ ORDER BY page";
 
         public void SaveAll(List<TnoteItem> items)
         {
-            if (items.Count > 0)
-            {
-                Execute(InsertSql, items);
-            }
+            Execute(InsertSql, items);
         }
 
         public void Update(TnoteItem item)
@@ -50,13 +46,10 @@ WHERE id = @Id";
             Execute($"DELETE FROM {Table} WHERE tnote_id = @tnoteId", new { tnoteId });
         }
 
+        /// <summary>호출하는 곳이 ids 가 있을 때만 부릅니다.</summary>
         public void Delete(IEnumerable<long> ids)
         {
-            var idList = ids.ToList();
-            if (idList.Count > 0)
-            {
-                Execute($"DELETE FROM {Table} WHERE id IN @idList", new { idList });
-            }
+            Execute($"DELETE FROM {Table} WHERE id IN @ids", new { ids });
         }
 
         private string InsertSql => $@"

@@ -56,13 +56,10 @@ WHERE id = @Id";
             Execute(sql, tnote);
         }
 
-        /// <summary>노트와 그 페이지들을 함께 삭제합니다.</summary>
+        /// <summary>노트만 삭제합니다 (페이지는 호출하는 곳이 먼저 DeleteByTnoteId 로 삭제).</summary>
         public void Delete(long id)
         {
-            string sql = $@"
-DELETE FROM tnote_item WHERE tnote_id = @id;
-DELETE FROM {Table} WHERE id = @id;";
-            Execute(sql, new { id });
+            Execute($"DELETE FROM {Table} WHERE id = @id", new { id });
         }
     }
 }

@@ -1,5 +1,4 @@
 using ClickSocketDaemon.Views;
-using System;
 using System.Threading.Tasks;
 
 namespace ClickSocketDaemon.Controllers
@@ -7,7 +6,6 @@ namespace ClickSocketDaemon.Controllers
     public interface IHsController
     {
         void SetView(IMainView view);
-        void LoadSettings();
         Task SignIn();
         void Initialize();
         void Ping();
@@ -17,10 +15,7 @@ namespace ClickSocketDaemon.Controllers
 
     public interface ISettingsController
     {
-        void SetView(ISettingsView view);
-        void Initialize();
         void CloseForm();
         void Save();
-        void SetSavedAction(Action onSaved);
     }
 }

@@ -11,11 +11,8 @@ namespace ClickSocketDaemon.Controls
         private readonly Label _stateLabel = new Label { Location = new Point(100, 8), Size = new Size(80, 20) };
         private readonly Label _roomLabel = new Label { Location = new Point(8, 32), Size = new Size(260, 20) };
 
-        public SocketIOType SocketType { get; }
-
         public SocketStatusControl(SocketIOType socketType)
         {
-            SocketType = socketType;
             Size = new Size(280, 60);
             BorderStyle = BorderStyle.FixedSingle;
             _nameLabel.Font = new Font(Font, FontStyle.Bold);

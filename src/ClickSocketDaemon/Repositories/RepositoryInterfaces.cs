@@ -14,15 +14,9 @@ namespace ClickSocketDaemon.Repositories
 
     public interface IDoctorRepository { IEnumerable<Doctor> FindAll(); }
 
-    public interface IExamGenQuestionnaireRepository
-    {
-        int FindAutoByEiAuto(int eiAuto);
-        chsMain.Models.ExamGenQuestionnaireModel FindByEiAuto(int eiAuto);
-        bool Save(chsMain.Models.ExamGenQuestionnaireModel gq);
-        long Update(chsMain.Models.ExamGenQuestionnaireModel gq);
-    }
+    public interface IExamGenQuestionnaireRepository { chsMain.Models.ExamGenQuestionnaireModel FindByEiAuto(int eiAuto); }
 
-    public interface IExamGumjinRepository { long UpdateQuestionnaireSuccess(int eiAuto); IEnumerable<chsMain.Models.ExamGumJinModel> Find(int eiAuto); }
+    public interface IExamGumjinRepository { IEnumerable<chsMain.Models.ExamGumJinModel> Find(int eiAuto); }
 
     public interface IFirstChartRespository { IEnumerable<Firstchart> Find(SocketIOLib.WebApp.Dto.GetFirstChartsDto dto); }
 

@@ -46,7 +46,6 @@ namespace ClickSocketDaemon.Services
         void SetCache<T>(CacheKeys key, T value, int expirationInterval);
         T GetCache<T>(CacheKeys key);
         void RemoveCache(CacheKeys key);
-        bool ExistsInCache(CacheKeys key);
     }
 
     public interface IGetPatientService

@@ -47,7 +47,6 @@ namespace ClickSocketDaemon.Views
             _clickDeskButton.Click += (s, e) => _controller?.RouteToClickDeskWebSite();
             _pingTimer.Tick += (s, e) => Task.Run(() => _controller?.Ping());
             Shown += (s, e) => _pingTimer.Start();
-            FormClosed += (s, e) => _pingTimer.Stop();
         }
 
         private void OnUi(Action action)

@@ -13,13 +13,13 @@ namespace ClickSocketDaemon.Views
         public string Id
         {
             get => _idBox.Text;
-            set => _idBox.Text = value ?? "";
+            set => _idBox.Text = value;
         }
 
         public string Pw
         {
             get => _pwBox.Text;
-            set => _pwBox.Text = value ?? "";
+            set => _pwBox.Text = value;
         }
 
         public SettingsForm(ISettingsController controller)

@@ -7,11 +7,7 @@ namespace SocketIOLib.QuestionnaireApp
     {
         public string Code { get; }
 
-        public SocketIOException(string message) : base(message)
-        {
-        }
-
-        public SocketIOException(string message, string code) : base(message)
+        public SocketIOException(string message, string code = null) : base(message)
         {
             Code = code;
         }

@@ -42,11 +42,9 @@ namespace cspModels.Cs2002
     public class Gd
     {
         [Column("gd_auto")] public long Auto { get; set; }
-        [Column("gd_saup")] public string Saup { get; set; }
         [Column("gd_weibgu")] public string Weibgu { get; set; }
         [Column("gd_chart")] public string Chart { get; set; }
         [Column("gd_yuhyung")] public string Yuhyung { get; set; }
-        [Column("gd_jinchal")] public string Jinchal { get; set; }
         [Column("gd_ymd")] public string Ymd { get; set; }
         [Column("gd_sebugubun")] public string SebuGubun { get; set; }
         [Column("gd_chamgo")] public string Chamgo { get; set; }
@@ -57,7 +55,6 @@ namespace cspModels.Cs2002
     // 차팅 항목 (ch{yyyyMM})
     public class Ch
     {
-        [Column("ch_auto")] public long Auto { get; set; }
         [Column("ch_yscode")] public string YsCode { get; set; }
         [Column("ch_myung")] public string Myung { get; set; }
     }
@@ -105,8 +102,6 @@ namespace cspModels.Cs2002
         [Column("ymd")] public string Ymd { get; set; }
         [Column("kind")] public string Kind { get; set; }
         [Column("user_id")] public string UserId { get; set; }
-        [Column("indate")] public string Indate { get; set; }
-        [Column("updatedate")] public string Updatedate { get; set; }
     }
 
     // 태블릿 노트 페이지 (tnote_item)

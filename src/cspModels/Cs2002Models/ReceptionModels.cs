@@ -199,15 +199,9 @@ namespace cspModels.Cs2002
         [Column("pi_etc10")] public string Etc10 { get; set; } = "";
     }
 
-    // 건강보험 자격조회 결과 (nmessage2)
+    // 건강보험 자격조회 결과 (nmessage2); Nmessage2Repository 는 익명 매개변수로 갱신만 한다
     public class Nmessage2
     {
-        [Column("msg2_yoyangkiho")] public string Yoyangkiho { get; set; }
-        [Column("msg2_ymd")] public string Ymd { get; set; }
-        [Column("msg2_jumin")] public string Jumin { get; set; }
-        [Column("msg2_saup")] public string Saup { get; set; }
-        [Column("msg2_jinchal")] public string Jinchal { get; set; }
-        [Column("msg2_etc5")] public string Etc5 { get; set; }
     }
 
     // 동의서 서식 (ilbanform)

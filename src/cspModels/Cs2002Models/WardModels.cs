@@ -212,8 +212,6 @@ namespace cspModels.Cs2002
     // kc
     public class Kc
     {
-        [Column("kc_chart")] public string Chart { get; set; }
-        [Column("kc_ymd")] public string Ymd { get; set; }
         [Column("kc_kctime")] public string Kctime { get; set; }
     }
 
@@ -221,14 +219,12 @@ namespace cspModels.Cs2002
     public class It
     {
         [Column("it_auto")] public long Auto { get; set; }
-        [Column("it_chart")] public string Chart { get; set; }
         [Column("it_ibymd")] public string Ibymd { get; set; }
     }
 
     // 입원 보험 (ich)
     public class Ich
     {
-        [Column("ch_itauto")] public long Itauto { get; set; }
         [Column("ch_yuhyung")] public string Yuhyung { get; set; }
     }
 

@@ -9,10 +9,6 @@ namespace SocketIOLib.QuestionnaireApp.Models
 
     public class GetMobileDoctorInfoResult : List<DoctorState>
     {
-        public GetMobileDoctorInfoResult()
-        {
-        }
-
         public GetMobileDoctorInfoResult(IEnumerable<DoctorState> doctors) : base(doctors)
         {
         }

@@ -22,10 +22,6 @@ namespace SocketIOLib.WebApp.Dto
 
     public class GetFirstChartsResult : List<FirstChart>
     {
-        public GetFirstChartsResult()
-        {
-        }
-
         public GetFirstChartsResult(IEnumerable<FirstChart> items) : base(items)
         {
         }
@@ -52,10 +48,6 @@ namespace SocketIOLib.WebApp.Dto
 
     public class GetProgressNotesResult : List<ProgressNote>
     {
-        public GetProgressNotesResult()
-        {
-        }
-
         public GetProgressNotesResult(IEnumerable<ProgressNote> items) : base(items)
         {
         }
@@ -84,10 +76,6 @@ namespace SocketIOLib.WebApp.Dto
 
     public class GetLabsResult : List<Lab>
     {
-        public GetLabsResult()
-        {
-        }
-
         public GetLabsResult(IEnumerable<Lab> items) : base(items)
         {
         }
@@ -126,10 +114,6 @@ namespace SocketIOLib.WebApp.Dto
 
     public class GetConsultationsResult : List<Consultation>
     {
-        public GetConsultationsResult()
-        {
-        }
-
         public GetConsultationsResult(IEnumerable<Consultation> items) : base(items)
         {
         }

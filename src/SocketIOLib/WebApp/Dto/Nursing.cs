@@ -15,10 +15,6 @@ namespace SocketIOLib.WebApp.Dto
 
     public class GetNursingRecordsResult : List<NursingRecord>
     {
-        public GetNursingRecordsResult()
-        {
-        }
-
         public GetNursingRecordsResult(IEnumerable<NursingRecord> items) : base(items)
         {
         }
@@ -50,10 +46,6 @@ namespace SocketIOLib.WebApp.Dto
 
     public class GetIOSheetsResult : List<IOSheet>
     {
-        public GetIOSheetsResult()
-        {
-        }
-
         public GetIOSheetsResult(IEnumerable<IOSheet> items) : base(items)
         {
         }
@@ -136,10 +128,6 @@ namespace SocketIOLib.WebApp.Dto
 
     public class GetInsulinsResult : List<Insulin>
     {
-        public GetInsulinsResult()
-        {
-        }
-
         public GetInsulinsResult(IEnumerable<Insulin> items) : base(items)
         {
         }

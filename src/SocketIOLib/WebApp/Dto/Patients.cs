@@ -40,10 +40,6 @@ namespace SocketIOLib.WebApp.Dto
 
     public class GetPatientsResult : List<Patient>
     {
-        public GetPatientsResult()
-        {
-        }
-
         public GetPatientsResult(IEnumerable<Patient> items) : base(items)
         {
         }

@@ -33,10 +33,6 @@ namespace SocketIOLib.WebApp.Dto
 
     public class GetPrescriptionsResult : List<Prescription>
     {
-        public GetPrescriptionsResult()
-        {
-        }
-
         public GetPrescriptionsResult(IEnumerable<Prescription> items) : base(items)
         {
         }

@@ -15,10 +15,6 @@ namespace SocketIOLib.WebApp.Dto
 
     public class GetVitalSignsResult : List<VitalSign>
     {
-        public GetVitalSignsResult()
-        {
-        }
-
         public GetVitalSignsResult(IEnumerable<VitalSign> items) : base(items)
         {
         }
@@ -48,10 +44,6 @@ namespace SocketIOLib.WebApp.Dto
 
     public class GetVssOfDayResult : List<Vs>
     {
-        public GetVssOfDayResult()
-        {
-        }
-
         public GetVssOfDayResult(IEnumerable<Vs> items) : base(items)
         {
         }

@@ -13,10 +13,6 @@ namespace SocketIOLib.WebApp.Dto
 
     public class GetWardsResult : List<WardDto>
     {
-        public GetWardsResult()
-        {
-        }
-
         public GetWardsResult(IEnumerable<WardDto> items) : base(items)
         {
         }
