@@ -31,14 +31,9 @@ namespace SocketIOLib.ClickSocketDaemon.Models
     }
 
     // 물리치료 경과
-    public class GetPtProgressDto
+    public class GetPtProgressDto : SocketIOLib.WebApp.Dto.ChartPeriodDto
     {
         public List<string> SearchWords { get; set; }
-        public string ChartNo { get; set; }
-        public string StartYmd { get; set; }
-        public string EndYmd { get; set; }
-        public int PageStartIndex { get; set; }
-        public int Count { get; set; }
     }
 
     public class PtProgress
@@ -52,13 +47,8 @@ namespace SocketIOLib.ClickSocketDaemon.Models
     }
 
     // 스캔 서식 / 이미지 (Image 는 base64 이미지)
-    public class GetScanDto
+    public class GetScanDto : SocketIOLib.WebApp.Dto.ChartPeriodDto
     {
-        public string ChartNo { get; set; }
-        public string StartYmd { get; set; }
-        public string EndYmd { get; set; }
-        public int PageStartIndex { get; set; }
-        public int Count { get; set; }
     }
 
     public class Scan
@@ -84,13 +74,8 @@ namespace SocketIOLib.ClickSocketDaemon.Models
     }
 
     // 관찰 기록지 (nstpr)
-    public class GetObservationChartDto
+    public class GetObservationChartDto : SocketIOLib.WebApp.Dto.ChartPeriodDto
     {
-        public string ChartNo { get; set; }
-        public string StartYmd { get; set; }
-        public string EndYmd { get; set; }
-        public int PageStartIndex { get; set; }
-        public int Count { get; set; }
     }
 
     public class ObservationChart

@@ -10,14 +10,9 @@ namespace SocketIOLib.WebApp.Dto
     }
 
     // 초진 차트
-    public class GetFirstChartsDto : IYmdRange
+    public class GetFirstChartsDto : ChartPeriodDto
     {
-        public string ChartNo { get; set; }
-        public string StartYmd { get; set; }
-        public string EndYmd { get; set; }
         public int Weib { get; set; }
-        public int PageStartIndex { get; set; }
-        public int Count { get; set; }
     }
 
     public class GetFirstChartsResult : List<FirstChart>
@@ -36,14 +31,9 @@ namespace SocketIOLib.WebApp.Dto
     }
 
     // 경과 기록
-    public class GetProgressNotesDto : IYmdRange
+    public class GetProgressNotesDto : ChartPeriodDto
     {
         public List<string> SearchWords { get; set; }
-        public string ChartNo { get; set; }
-        public string StartYmd { get; set; }
-        public string EndYmd { get; set; }
-        public int PageStartIndex { get; set; }
-        public int Count { get; set; }
     }
 
     public class GetProgressNotesResult : List<ProgressNote>
@@ -64,14 +54,9 @@ namespace SocketIOLib.WebApp.Dto
     }
 
     // 검사 결과
-    public class GetLabsDto : IYmdRange
+    public class GetLabsDto : ChartPeriodDto
     {
-        public string ChartNo { get; set; }
-        public string StartYmd { get; set; }
-        public string EndYmd { get; set; }
         public int Weib { get; set; }
-        public int PageStartIndex { get; set; }
-        public int Count { get; set; }
     }
 
     public class GetLabsResult : List<Lab>
@@ -103,13 +88,8 @@ namespace SocketIOLib.WebApp.Dto
     }
 
     // 협진
-    public class GetConsultationsDto : IYmdRange
+    public class GetConsultationsDto : ChartPeriodDto
     {
-        public string ChartNo { get; set; }
-        public string StartYmd { get; set; }
-        public string EndYmd { get; set; }
-        public int PageStartIndex { get; set; }
-        public int Count { get; set; }
     }
 
     public class GetConsultationsResult : List<Consultation>

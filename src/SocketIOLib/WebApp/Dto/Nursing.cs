@@ -3,14 +3,9 @@ using System.Collections.Generic;
 namespace SocketIOLib.WebApp.Dto
 {
     // 간호 기록
-    public class GetNursingRecordsDto : IYmdRange
+    public class GetNursingRecordsDto : ChartPeriodDto
     {
         public List<string> SearchWords { get; set; }
-        public string ChartNo { get; set; }
-        public string StartYmd { get; set; }
-        public string EndYmd { get; set; }
-        public int PageStartIndex { get; set; }
-        public int Count { get; set; }
     }
 
     public class GetNursingRecordsResult : List<NursingRecord>
@@ -35,13 +30,8 @@ namespace SocketIOLib.WebApp.Dto
     }
 
     // I/O 시트
-    public class GetIOSheetsDto : IYmdRange
+    public class GetIOSheetsDto : ChartPeriodDto
     {
-        public string ChartNo { get; set; }
-        public string StartYmd { get; set; }
-        public string EndYmd { get; set; }
-        public int PageStartIndex { get; set; }
-        public int Count { get; set; }
     }
 
     public class GetIOSheetsResult : List<IOSheet>
@@ -117,13 +107,8 @@ namespace SocketIOLib.WebApp.Dto
     }
 
     // 인슐린
-    public class GetInsulinsDto : IYmdRange
+    public class GetInsulinsDto : ChartPeriodDto
     {
-        public string ChartNo { get; set; }
-        public string StartYmd { get; set; }
-        public string EndYmd { get; set; }
-        public int PageStartIndex { get; set; }
-        public int Count { get; set; }
     }
 
     public class GetInsulinsResult : List<Insulin>

@@ -8,6 +8,16 @@ namespace SocketIOLib.WebApp.Dto
         string StartYmd { get; set; }
     }
 
+    // 차트 번호와 기간, 페이지로 조회하는 요청의 공통 항목
+    public class ChartPeriodDto : IYmdRange
+    {
+        public string ChartNo { get; set; }
+        public string StartYmd { get; set; }
+        public string EndYmd { get; set; }
+        public int PageStartIndex { get; set; }
+        public int Count { get; set; }
+    }
+
     // 환자
     public class Patient
     {

@@ -3,16 +3,11 @@ using System.Collections.Generic;
 namespace SocketIOLib.WebApp.Dto
 {
     // 처방 내역
-    public class GetPrescriptionsDto : IYmdRange
+    public class GetPrescriptionsDto : ChartPeriodDto
     {
-        public string ChartNo { get; set; }
         public string Saup { get; set; }
-        public string StartYmd { get; set; }
-        public string EndYmd { get; set; }
         public int Weib { get; set; }
         public PrescriptionCondition Condition { get; set; }
-        public int PageStartIndex { get; set; }
-        public int Count { get; set; }
     }
 
     public class PrescriptionCondition

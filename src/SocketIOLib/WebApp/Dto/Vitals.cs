@@ -4,13 +4,8 @@ using System.Linq;
 namespace SocketIOLib.WebApp.Dto
 {
     // 바이탈 기록 (기간 조회)
-    public class GetVitalSignsDto : IYmdRange
+    public class GetVitalSignsDto : ChartPeriodDto
     {
-        public string ChartNo { get; set; }
-        public string StartYmd { get; set; }
-        public string EndYmd { get; set; }
-        public int PageStartIndex { get; set; }
-        public int Count { get; set; }
     }
 
     public class GetVitalSignsResult : List<VitalSign>
