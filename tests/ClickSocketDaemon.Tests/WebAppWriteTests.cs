@@ -109,6 +109,8 @@ vs_bscode, vs_jinchal, vs_suname, vs_ibymd, vs_username, vs_bmi, vs_dc) FROM vs 
 ntpr_bscode, ntpr_bphigh1, ntpr_bplow1, ntpr_vstime1, ntpr_pulse2, ntpr_bphigh3, ntpr_bplow3, ntpr_vstime3) FROM nstpr WHERE ntpr_chart = 'WW03' AND ntpr_ymd = @d",
                 new { d = Day(0) }));
             Assert.Equal(new[] { 1, 1, 1 }, new[] { Logs("vs", "INSERT"), Logs("vs", "UPDATE"), Logs("nstpr", "INSERT") });
+            Assert.Equal($"AND vs_auto = {VsAuto("WW03", "1000")}|AND vs_auto = {r1}", Scalar<string>(@"SELECT GROUP_CONCAT(log_where ORDER BY log_kind SEPARATOR '|')
+FROM cslog WHERE log_table = 'vs' AND log_userid = @Nurse", new { Nurse }));
         }
 
         [Fact]

@@ -98,9 +98,9 @@ namespace ClickSocketDaemon.Services
                 foreach (var vs in newVss)
                 {
                     var newVsData = Mapping(vs, it, dto.Ymd, dto.UserId);
-                    _vsRepository.Save(newVsData);
+                    var vsAuto = _vsRepository.Save(newVsData);
 
-                    SaveLog(SaveLogKind.TYPE_INSERT, dto.UserId, vs.Auto);
+                    SaveLog(SaveLogKind.TYPE_INSERT, dto.UserId, vsAuto);
 
                 }
             }
