@@ -69,9 +69,7 @@ CREATE TABLE IF NOT EXISTS wj (
   wj_etc22 VARCHAR(100) DEFAULT '',
   wj_etc23 VARCHAR(100) DEFAULT '',
   wj_etc24 VARCHAR(100) DEFAULT '',
-  wj_etc25 VARCHAR(100) DEFAULT '',
-  KEY ix_wj_chart (wj_chart),
-  KEY ix_wj_jumin (wj_jumin)
+  wj_etc25 VARCHAR(100) DEFAULT ''
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 보험 (BhRepository)
@@ -99,8 +97,7 @@ CREATE TABLE IF NOT EXISTS bh (
   bh_etc3 VARCHAR(100) DEFAULT '',
   bh_etc4 VARCHAR(100) DEFAULT '',
   bh_etc5 VARCHAR(100) DEFAULT '',
-  bh_enctype VARCHAR(20) DEFAULT '',
-  KEY ix_bh_chart (bh_chart, bh_yuhyung, bh_chymd)
+  bh_enctype VARCHAR(20) DEFAULT ''
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 환자별 최신 보험 행 (WjBhRepository: INNER JOIN bh_latest bl ON wj_chart = bh_chart INNER JOIN bh ON bl.bh_auto = bh.bh_auto)
@@ -180,9 +177,7 @@ CREATE TABLE IF NOT EXISTS jd (
   jd_etc22 VARCHAR(100) DEFAULT '',
   jd_etc23 VARCHAR(100) DEFAULT '',
   jd_etc24 VARCHAR(100) DEFAULT '',
-  jd_etc25 VARCHAR(100) DEFAULT '',
-  KEY ix_jd_ymd (jd_ymd, jd_jinchal),
-  KEY ix_jd_chart (jd_chart, jd_ymd)
+  jd_etc25 VARCHAR(100) DEFAULT ''
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 개인정보 활용 동의 (PiInformationRepository; REPLACE INTO → 요양기관번호+주민번호당 한 행)
@@ -293,8 +288,7 @@ CREATE TABLE IF NOT EXISTS vs (
   vs_etc8 VARCHAR(100) DEFAULT '',
   vs_etc9 VARCHAR(100) DEFAULT '',
   vs_etc10 VARCHAR(100) DEFAULT '',
-  vs_shift VARCHAR(10) DEFAULT '',
-  KEY ix_vs_chart_ymd (vs_chart, vs_ymd)
+  vs_shift VARCHAR(10) DEFAULT ''
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 관찰기록지 (NstprRepository; cspMiddleware.NstprService.SaveFromVs 가 그날 행을 채운다)
@@ -340,8 +334,7 @@ CREATE TABLE IF NOT EXISTS nstpr (
   ntpr_ekgstart VARCHAR(20) DEFAULT '', ntpr_ekgend VARCHAR(20) DEFAULT '', ntpr_ekgspo2 VARCHAR(20) DEFAULT '',
   ntpr_tintubation VARCHAR(100) DEFAULT '', ntpr_lintubation1 VARCHAR(100) DEFAULT '', ntpr_cintubation1 VARCHAR(100) DEFAULT '',
   ntpr_foley1 VARCHAR(100) DEFAULT '',
-  ntpr_erorder1 VARCHAR(200) DEFAULT '', ntpr_erorder2 VARCHAR(200) DEFAULT '', ntpr_erorder3 VARCHAR(200) DEFAULT '', ntpr_erorder4 VARCHAR(200) DEFAULT '',
-  KEY ix_nstpr_chart_ymd (ntpr_chart, ntpr_ymd)
+  ntpr_erorder1 VARCHAR(200) DEFAULT '', ntpr_erorder2 VARCHAR(200) DEFAULT '', ntpr_erorder3 VARCHAR(200) DEFAULT '', ntpr_erorder4 VARCHAR(200) DEFAULT ''
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 섭취배설 기록 (NsIOSheetRepository)
@@ -368,8 +361,7 @@ CREATE TABLE IF NOT EXISTS nsiosheet (
   io_out_urine DOUBLE DEFAULT 0,
   io_out_etc DOUBLE DEFAULT 0,
   io_etc3 VARCHAR(100) DEFAULT '',
-  io_dc VARCHAR(1) DEFAULT '0',
-  KEY ix_io_chart_ymd (io_chart, io_ymd)
+  io_dc VARCHAR(1) DEFAULT '0'
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 인슐린 기록 (InsulinRepository)
@@ -386,8 +378,7 @@ CREATE TABLE IF NOT EXISTS insulin (
   is_urine VARCHAR(20) DEFAULT '',
   is_memo TEXT,
   is_inuser VARCHAR(50) DEFAULT '',
-  is_dc VARCHAR(1) DEFAULT '0',
-  KEY ix_is_chart_ymd (is_chart, is_ymd)
+  is_dc VARCHAR(1) DEFAULT '0'
 ) DEFAULT CHARSET=utf8mb4;
 
 -- kc (KcRepository)
@@ -395,8 +386,7 @@ CREATE TABLE IF NOT EXISTS kc (
   kc_auto BIGINT AUTO_INCREMENT PRIMARY KEY,
   kc_chart VARCHAR(20) NOT NULL DEFAULT '',
   kc_ymd VARCHAR(8) DEFAULT '',
-  kc_kctime VARCHAR(6) DEFAULT '',
-  KEY ix_kc_chart (kc_chart, kc_ymd)
+  kc_kctime VARCHAR(6) DEFAULT ''
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 입원 (JoinedIbwonRepository, IbwonRepository)
@@ -408,8 +398,7 @@ CREATE TABLE IF NOT EXISTS it (
   it_birthday VARCHAR(8) DEFAULT '',
   it_sex VARCHAR(2) DEFAULT '',
   it_gubun VARCHAR(2) DEFAULT '',
-  it_teymd VARCHAR(8) DEFAULT '',
-  KEY ix_it_chart (it_chart, it_ibymd)
+  it_teymd VARCHAR(8) DEFAULT ''
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 입원 보험 기간 (it 1 : n ich)
@@ -420,8 +409,7 @@ CREATE TABLE IF NOT EXISTS ich (
   ch_yuhyung VARCHAR(10) DEFAULT '',
   ch_startymd VARCHAR(8) DEFAULT '',
   ch_endymd VARCHAR(8) DEFAULT '',
-  ch_jabo VARCHAR(2) DEFAULT '0',
-  KEY ix_ich_itauto (ch_itauto)
+  ch_jabo VARCHAR(2) DEFAULT '0'
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 병상 이력: 입원(bsh_chart + bsh_ibymd)의 병상/진료실 이동, bsh_ymd bsh_time 부터 유효
@@ -433,8 +421,7 @@ CREATE TABLE IF NOT EXISTS bsh (
   bsh_time VARCHAR(6) DEFAULT '',
   bsh_bscode VARCHAR(20) DEFAULT '',
   bsh_jinchal VARCHAR(20) DEFAULT '',
-  bsh_dc VARCHAR(1) DEFAULT '0',
-  KEY ix_bsh_chart (bsh_chart, bsh_ibymd, bsh_ymd)
+  bsh_dc VARCHAR(1) DEFAULT '0'
 ) DEFAULT CHARSET=utf8mb4;
 
 DELIMITER $$
@@ -478,8 +465,7 @@ CREATE TABLE IF NOT EXISTS consult (
   con_toyuhyung VARCHAR(10) DEFAULT '',
   con_tojinchal VARCHAR(20) DEFAULT '',
   con_consult TEXT,
-  con_dc VARCHAR(1) DEFAULT '0',
-  KEY ix_con_chart_ymd (con_chart, con_ymd)
+  con_dc VARCHAR(1) DEFAULT '0'
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 초진기록 (FirstChartRespository)
@@ -492,8 +478,7 @@ CREATE TABLE IF NOT EXISTS firstchart (
   fc_jinchal VARCHAR(20) DEFAULT '',
   fc_cc TEXT, fc_pi TEXT, fc_phx TEXT, fc_shx TEXT, fc_fhx TEXT, fc_ros TEXT,
   fc_plan TEXT, fc_se TEXT, fc_lab TEXT, fc_diag TEXT,
-  fc_dc VARCHAR(1) DEFAULT '0',
-  KEY ix_fc_chart_fymd (fc_chart, fc_fymd)
+  fc_dc VARCHAR(1) DEFAULT '0'
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 검사 처방 (Gd03Repository)
@@ -509,8 +494,7 @@ CREATE TABLE IF NOT EXISTS gd03 (
   gd_chamgo TEXT,
   gd_sex VARCHAR(2) DEFAULT '',
   gd_nai VARCHAR(10) DEFAULT '',
-  gd_dc VARCHAR(1) DEFAULT '0',
-  KEY ix_gd_chart_ymd (gd_chart, gd_ymd)
+  gd_dc VARCHAR(1) DEFAULT '0'
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 월 테이블 틀: ch{yyyyMM}, la{yyyyMM}, jy{yyyyMM} 은 CREATE TABLE ch202612 LIKE ch_template 처럼 만든다.
@@ -528,8 +512,7 @@ CREATE TABLE IF NOT EXISTS ch_template (
   ch_dup1 INT DEFAULT 0,
   ch_yscode VARCHAR(20) DEFAULT '',
   ch_myung VARCHAR(200) DEFAULT '',
-  ch_dc VARCHAR(1) DEFAULT '0',
-  KEY ix_ch_gdauto (ch_gdauto, ch_chart, ch_ymd)
+  ch_dc VARCHAR(1) DEFAULT '0'
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 검사 결과 (ChLaRepository, la{yyyyMM}; la_chauto = ch_auto)
@@ -544,8 +527,7 @@ CREATE TABLE IF NOT EXISTS la_template (
   la_jungsang VARCHAR(100) DEFAULT '',
   la_values VARCHAR(100) DEFAULT '',
   la_etc5 VARCHAR(200) DEFAULT '',
-  la_dc VARCHAR(1) DEFAULT '0',
-  KEY ix_la_chauto (la_gdauto, la_chauto)
+  la_dc VARCHAR(1) DEFAULT '0'
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 진료 내역 (JyRepository, jy{yyyyMM})
@@ -562,8 +544,7 @@ CREATE TABLE IF NOT EXISTS jy_template (
   jy_dup INT DEFAULT 0,
   jy_gu VARCHAR(10) DEFAULT '',
   jy_mcauto BIGINT DEFAULT 0,
-  jy_dc VARCHAR(1) DEFAULT '0',
-  KEY ix_jy_chart_ymd (jy_chart, jy_ymd)
+  jy_dc VARCHAR(1) DEFAULT '0'
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 처방 이력 (DdRepository; 테이블명 = modCommon.HistoryTableNameSeek(chart, isHanbang): 'dd', 한방 'hdd' = 아래 CREATE TABLE hdd LIKE dd)
@@ -590,8 +571,7 @@ CREATE TABLE IF NOT EXISTS dd (
   dd_chim VARCHAR(100) DEFAULT '',
   dd_hyul1 VARCHAR(20) DEFAULT '',
   dd_hyul2 VARCHAR(20) DEFAULT '',
-  dd_hyul3 VARCHAR(20) DEFAULT '',
-  KEY ix_dd_chart_ymd (dd_chart, dd_ymd)
+  dd_hyul3 VARCHAR(20) DEFAULT ''
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 태블릿 노트 (cspRepositories.Cs2002 TnoteRepository / TnoteItemRepository)
@@ -602,16 +582,14 @@ CREATE TABLE IF NOT EXISTS tnote (
   kind VARCHAR(20) DEFAULT '',
   user_id VARCHAR(50) DEFAULT '',
   indate VARCHAR(14) DEFAULT '',
-  updatedate VARCHAR(14) DEFAULT '',
-  KEY ix_tnote_chart (chart, ymd)
+  updatedate VARCHAR(14) DEFAULT ''
 ) DEFAULT CHARSET=utf8mb4;
 
 CREATE TABLE IF NOT EXISTS tnote_item (
   id BIGINT AUTO_INCREMENT PRIMARY KEY,
   tnote_id BIGINT NOT NULL,
   page INT NOT NULL DEFAULT 0,
-  image LONGBLOB,
-  KEY ix_tnote_item_tnote (tnote_id, page)
+  image LONGBLOB
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 건강보험 자격조회 결과 (cspCareSupply.clsCareSupply.FetchPatInfoCert 저장, Nmessage2Repository.UpdateAcceptYn 갱신)
@@ -631,8 +609,7 @@ CREATE TABLE IF NOT EXISTS nmessage2 (
   msg2_asylmsym VARCHAR(50) NOT NULL DEFAULT '',
   msg2_protadminsym VARCHAR(50) NOT NULL DEFAULT '',
   msg2_disregprson1 VARCHAR(50) NOT NULL DEFAULT '',
-  msg2_disregprson3 VARCHAR(50) NOT NULL DEFAULT '',
-  KEY ix_nmessage2_find (msg2_yoyangkiho, msg2_ymd, msg2_jumin)
+  msg2_disregprson3 VARCHAR(50) NOT NULL DEFAULT ''
 );
 
 -- 설정 저장소 (BaseListData.SocketDaemon.ID/PW, SettingsText.SocketDaemonPingDate)
@@ -740,8 +717,7 @@ CREATE TABLE IF NOT EXISTS ns (
   ns_nurse VARCHAR(50) NOT NULL DEFAULT '',
   ns_neyong1 TEXT,
   ns_neyong2 TEXT,
-  ns_dc VARCHAR(1) NOT NULL DEFAULT '0',
-  KEY ix_ns_chart_ymd (ns_chart, ns_ymd)
+  ns_dc VARCHAR(1) NOT NULL DEFAULT '0'
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 경과기록 (cspModCommon.ProgressNoteData)
@@ -754,8 +730,7 @@ CREATE TABLE IF NOT EXISTS progressnote (
   prog_progress TEXT,
   prog_username VARCHAR(50) NOT NULL DEFAULT '',
   prog_jinchal VARCHAR(20) NOT NULL DEFAULT '',
-  prog_dc VARCHAR(1) NOT NULL DEFAULT '0',
-  KEY ix_prog_chart_ymd (prog_chart, prog_ymd)
+  prog_dc VARCHAR(1) NOT NULL DEFAULT '0'
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 물리치료 경과 (cspModCommon.PtProgressData)
@@ -766,8 +741,7 @@ CREATE TABLE IF NOT EXISTS ptprogress (
   pp_yscode VARCHAR(20) NOT NULL DEFAULT '',
   pp_ysmyung VARCHAR(200) NOT NULL DEFAULT '',
   pp_progress TEXT,
-  pp_opername VARCHAR(50) NOT NULL DEFAULT '',
-  KEY ix_pp_chart_ymd (pp_chart, pp_ymd)
+  pp_opername VARCHAR(50) NOT NULL DEFAULT ''
 ) DEFAULT CHARSET=utf8mb4;
 
 -- EMR 서식/스캔 목록 (cspModCommon.EMRChartFormsData; ecf_etc2 = 'SCAN' 스캔)
@@ -777,8 +751,7 @@ CREATE TABLE IF NOT EXISTS emrchartforms (
   ecf_ymd VARCHAR(8) NOT NULL DEFAULT '',
   ecf_mrfcode VARCHAR(20) NOT NULL DEFAULT '',
   ecf_mrfname VARCHAR(200) NOT NULL DEFAULT '',
-  ecf_etc2 VARCHAR(50) NOT NULL DEFAULT '',
-  KEY ix_ecf_chart_ymd (ecf_chart, ecf_ymd)
+  ecf_etc2 VARCHAR(50) NOT NULL DEFAULT ''
 ) DEFAULT CHARSET=utf8mb4;
 
 -- EMR 서식/스캔 이미지 페이지 (cspModCommon.EMRF_Data; emrf_image = gzip 이미지)
@@ -787,8 +760,7 @@ CREATE TABLE IF NOT EXISTS emrf (
   emrf_ecfauto BIGINT NOT NULL,
   emrf_mrfcode VARCHAR(20) NOT NULL DEFAULT '',
   emrf_dup INT NOT NULL DEFAULT 1,
-  emrf_image LONGBLOB,
-  KEY ix_emrf_ecfauto (emrf_ecfauto, emrf_dup)
+  emrf_image LONGBLOB
 ) DEFAULT CHARSET=utf8mb4;
 
 -- 건강검진 DB (exam): 접수, 인적사항, 검진유형/오더, 문진표와 작성 상태
@@ -807,9 +779,7 @@ CREATE TABLE IF NOT EXISTS exam_jupsu (
     ej_eiauto BIGINT NOT NULL,
     ej_ymd VARCHAR(8) NOT NULL,
     ej_dc VARCHAR(1) NOT NULL DEFAULT '0',
-    ej_indate VARCHAR(14),
-    KEY ix_ej_ymd (ej_ymd),
-    KEY ix_ej_eiauto (ej_eiauto)
+    ej_indate VARCHAR(14)
 );
 
 -- 문진표 작성 상태: *_qn 은 작성 여부, es_lifestyle_* 는 '1' 이상이면 작성됨
@@ -837,15 +807,13 @@ CREATE TABLE IF NOT EXISTS exam_gumjin (
     eg_noin TINYINT(1) NOT NULL DEFAULT 0,
     eg_depression TINYINT(1) NOT NULL DEFAULT 0,
     eg_cognitive TINYINT(1) NOT NULL DEFAULT 0,
-    eg_lifestyle TINYINT(1) NOT NULL DEFAULT 0,
-    KEY ix_eg_eiauto (eg_eiauto)
+    eg_lifestyle TINYINT(1) NOT NULL DEFAULT 0
 );
 
 CREATE TABLE IF NOT EXISTS exam_gumjinorder (
     go_auto BIGINT AUTO_INCREMENT PRIMARY KEY,
     go_ejauto BIGINT NOT NULL,
-    go_yuhyung VARCHAR(10) NOT NULL,
-    KEY ix_go_ejauto (go_ejauto)
+    go_yuhyung VARCHAR(10) NOT NULL
 );
 
 -- 일반검진 판정: 흡연/음주/운동 '2' 는 생활습관 평가 대상

@@ -48,8 +48,8 @@ function route(method, url, body) {
         const p = findInsured(body.jumin);
         if (!p) return [404, { errorMessage: '자격 조회 결과가 없습니다.' }];
         if (body.suname && body.suname !== p.name) return [404, { errorMessage: '수진자 성명이 일치하지 않습니다.' }];
-        const { yuhyung, sedaejuNm, jongbl, asylmSym, protAdminSym, disRegPrson1, disRegPrson3, cardNo, institutionNo } = p;
-        return [200, { yuhyung, sedaejuNm, jongbl, asylmSym, protAdminSym, disRegPrson1, disRegPrson3, cardNo, institutionNo }];
+        const { yuhyung, sedaejuNm, jongbl, asylmSym, protAdminSym, disRegPrson1, disRegPrson3 } = p;
+        return [200, { yuhyung, sedaejuNm, jongbl, asylmSym, protAdminSym, disRegPrson1, disRegPrson3 }];
     }
     if (method === 'POST' && url === '/nhis/qr') {
         const p = load('insured.json').find((x) => body.qrCode && x.qrCode === body.qrCode);

@@ -1,4 +1,3 @@
-// DB 컬럼명([Column("wj_chart")]) → 속성 매핑을 Dapper 에 한 번 등록한다. (없으면 속성 이름으로 매핑)
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;
@@ -7,6 +6,7 @@ using Dapper;
 
 namespace ClickSocketDaemon
 {
+    /// <summary>DB 컬럼명([Column]) → 속성 매핑 (없으면 속성 이름)</summary>
     public static class DapperColumnMap
     {
         public static void Register()

@@ -9,10 +9,6 @@ namespace ConvenientLib.Compressions.Utils
     {
         public static byte[] Compress(string base64)
         {
-            if (base64 == null)
-            {
-                return null;
-            }
             var bytes = Convert.FromBase64String(base64);
             using (var output = new MemoryStream())
             {
@@ -26,10 +22,6 @@ namespace ConvenientLib.Compressions.Utils
 
         public static string Decompress(byte[] data)
         {
-            if (data == null)
-            {
-                return null;
-            }
             using (var input = new GZipStream(new MemoryStream(data), CompressionMode.Decompress))
             using (var output = new MemoryStream())
             {

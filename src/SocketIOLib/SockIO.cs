@@ -11,11 +11,7 @@ using System.Threading.Tasks;
 
 namespace SocketIOLib
 {
-    /// <summary>
-    /// Socket.IO 연결 (SocketIOClient). URL 의 경로가 네임스페이스이고, appSettings 의 SocketServerOrigin 이 있으면
-    /// scheme://host[:port] 를 대신합니다. 요청 이벤트 이름 = C# 이벤트 이름에서 "On" 을 뺀 이름(첫 글자 소문자),
-    /// 요청 = camelCase JSON 객체 하나, 응답(ack) = 콜백 값의 camelCase JSON, 처리 중 예외는 { error, code }.
-    /// </summary>
+    /// <summary>Socket.IO 연결 (URL 경로 = 네임스페이스, 이벤트 이름 = "On" 을 뺀 camelCase)</summary>
     public class SockIO
     {
         private static readonly JsonSerializerSettings AckSettings = new JsonSerializerSettings

@@ -1,7 +1,5 @@
 using chsMain.Models;
-using cspModCommon;
-using Dapper;
-using MySql.Data.MySqlClient;
+using ClickSocketDaemon.Repositories;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;
 using System.Reflection;
@@ -12,22 +10,22 @@ namespace chsMain
     /// 검진(exam) DB 공통 조회/저장.
     /// 테이블은 모델의 [Table], 컬럼은 [Column] 으로 정하며 한 수검자(eiauto)당 한 행이다.
     /// </summary>
-    internal static class ExamDb
+    internal class ExamDb : RepositoryBase<object>
     {
-        private const string Database = "exam";
+        private static readonly ExamDb Db = new ExamDb();
+
+        private ExamDb() : base("exam")
+        {
+        }
 
         public static T FindByEiAuto<T>(int eiAuto)
         {
             string sql = $@"SELECT * FROM {TableOf(typeof(T))} WHERE {ColumnOf(typeof(T).GetProperty("Eiauto"))} = @eiAuto";
-            using (MySqlConnection connection = MyConnection.CreateConnection())
-            {
-                connection.ChangeDatabase(Database);
-                return connection.QueryFirstOrDefault<T>(sql, new { eiAuto });
-            }
+            return Db.QueryFirst<T>(sql, new { eiAuto });
         }
 
         /// <summary>eiauto 로 행이 있으면 수정, 없으면 추가한다 (eiauto 컬럼은 UNIQUE).</summary>
-        public static int Upsert(object model)
+        public static long Upsert(object model)
         {
             var columns = model.GetType().GetProperties()
                 .Where(p => ColumnOf(p) != null)
@@ -40,17 +38,10 @@ INSERT INTO {TableOf(model.GetType())}
 VALUES ({string.Join(", ", columns.Select(c => c.Param))})
 ON DUPLICATE KEY UPDATE {string.Join(", ", columns.Select(c => $"{c.Column} = VALUES({c.Column})"))}";
 
-            return Execute(sql, model);
+            return Run(sql, model);
         }
 
-        public static int Execute(string sql, object param)
-        {
-            using (MySqlConnection connection = MyConnection.CreateConnection())
-            {
-                connection.ChangeDatabase(Database);
-                return connection.Execute(sql, param);
-            }
-        }
+        public static long Run(string sql, object param) => Db.Execute(sql, param);
 
         private static string TableOf(System.Type type) => type.GetCustomAttribute<TableAttribute>(true).Name;
 

@@ -7,9 +7,7 @@ namespace cspModCommon
     /// <summary>EMR 서식/스캔 목록 (table emrchartforms)</summary>
     public static class EMRChartFormsData
     {
-        /// <summary>
-        /// 호출하는 곳은 조건을 모두 where 에 넣고 나머지는 0/null 로 넘깁니다 (새 연결로 조회).
-        /// </summary>
+        /// <summary>where 조건의 서식/스캔 목록</summary>
         public static IEnumerable<EMRChartFormsRow> GetList(int auto, string chart, string fromYmd, string toYmd,
             string mrfCode, string kind, MySqlConnection connection, string fields, string where)
         {

@@ -7,10 +7,7 @@ namespace cspModCommon
     /// <summary>EMR 서식/스캔 이미지 (table emrf, 이미지는 gzip)</summary>
     public static class EMRF_Data
     {
-        /// <summary>
-        /// mrfCode, ecfAuto(0 = 전체)는 값이 있을 때만 조건이 됩니다.
-        /// 호출하는 곳은 dup 0(전체 페이지), connection null(새 연결)만 넘깁니다.
-        /// </summary>
+        /// <summary>서식 코드/스캔 번호의 이미지 페이지</summary>
         public static IEnumerable<EMRF_Row> GetList(string mrfCode, int ecfAuto, int dup, MySqlConnection connection,
             string fields, string where)
         {

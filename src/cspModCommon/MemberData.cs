@@ -49,7 +49,7 @@ namespace cspModCommon
 
     public static class MemberData
     {
-        /// <summary>사용자 정보 (없으면 null). 호출하는 곳은 connection null 만 넘깁니다 (새 연결로 조회).</summary>
+        /// <summary>사용자 정보 (없으면 null)</summary>
         public static MemberModel GetModel(string userId, string fields = "*", MySqlConnection connection = null)
         {
             return MyConnection.QueryFirst<MemberModel>($"SELECT {fields} FROM cs2002.member WHERE mem_id = @userId",

@@ -6,7 +6,7 @@ namespace cspModCommon
     /// <summary>간호기록 (table ns)</summary>
     public static class NsData
     {
-        /// <summary>호출하는 곳은 includeDeleted false 만 넘깁니다 (삭제된 행 제외).</summary>
+        /// <summary>삭제되지 않은 간호기록</summary>
         public static IEnumerable<NsRow> GetList(string fields, string where, bool includeDeleted)
         {
             return MyConnection.Query<NsRow>($"SELECT {fields} FROM ns WHERE ns_dc <> '1' {where}");

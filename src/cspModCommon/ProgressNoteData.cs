@@ -6,7 +6,7 @@ namespace cspModCommon
     /// <summary>경과기록 (table progressnote)</summary>
     public static class ProgressNoteData
     {
-        /// <summary>호출하는 곳은 includeDeleted false 만 넘깁니다 (삭제된 행 제외).</summary>
+        /// <summary>삭제되지 않은 경과기록</summary>
         public static IEnumerable<ProgressNoteRow> GetList(string fields, string where, bool includeDeleted = false)
         {
             return MyConnection.Query<ProgressNoteRow>($"SELECT {fields} FROM progressnote WHERE prog_dc <> '1' {where}");

@@ -50,10 +50,7 @@ namespace cspModCommon
                 new { jinchal });
         }
 
-        /// <summary>
-        /// ymd에 입원 중인 chart의 입원 정보 (fields: it 에서 읽을 컬럼; 호출하는 곳은 "*").
-        /// 입원 중이 아니면 chart만 채운 빈 정보(ibYmd = "")를 돌려줍니다.
-        /// </summary>
+        /// <summary>ymd에 입원 중인 chart의 입원 정보 (입원 중이 아니면 ibYmd = "")</summary>
         public static Itch GetIbwonData(string chart, string ymd, string fields)
         {
             var sql = $@"

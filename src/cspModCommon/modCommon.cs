@@ -170,7 +170,6 @@ namespace cspModCommon
             return (value ?? "").Replace("\\", "\\\\").Replace("'", "''");
         }
 
-        /// <summary>호출하는 곳은 모두 maxLength 0 (자르지 않음)</summary>
         public static string SqlStr(string value, int maxLength)
         {
             return SqlStr(value);
@@ -198,10 +197,7 @@ namespace cspModCommon
             return $"CAST(AES_DECRYPT(UNHEX({column}), '{SqlStr(JuminKey)}') AS CHAR) AS {alias}";
         }
 
-        /// <summary>
-        /// 아직 암호문(hex, AES-128-ECB, MySQL 키 접기)인 값을 JuminKey 로 복호화합니다 (호출하는 곳은 key "").
-        /// 암호문이 아니면 값을 그대로 돌려줍니다.
-        /// </summary>
+        /// <summary>암호문(hex)인 주민번호 복호화, 암호문이 아니면 그대로</summary>
         public static string DecryptValue(string value, string key)
         {
             if (string.IsNullOrEmpty(value) || value.Length % 32 != 0 || !value.All(Uri.IsHexDigit))

@@ -46,7 +46,6 @@ WHERE id = @Id";
             Execute($"DELETE FROM {Table} WHERE tnote_id = @tnoteId", new { tnoteId });
         }
 
-        /// <summary>호출하는 곳이 ids 가 있을 때만 부릅니다.</summary>
         public void Delete(IEnumerable<long> ids)
         {
             Execute($"DELETE FROM {Table} WHERE id IN @ids", new { ids });

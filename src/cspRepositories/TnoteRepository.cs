@@ -11,16 +11,15 @@ namespace cspRepositories.Cs2002
         {
         }
 
-        /// <summary>차트/일자/종류의 노트. userId가 비어 있으면 작성자와 관계없이 찾습니다.</summary>
+        /// <summary>차트/일자/종류/작성자의 노트</summary>
         public Tnote Find(string chart, string ymd, string kind, string userId)
         {
-            var userFilter = string.IsNullOrEmpty(userId) ? "" : "AND user_id = @userId";
             string sql = $@"
 SELECT * FROM {Table}
 WHERE chart = @chart
 AND ymd = @ymd
 AND kind = @kind
-{userFilter}
+AND user_id = @userId
 ORDER BY id DESC
 LIMIT 1";
             return QueryFirst(sql, new { chart, ymd, kind, userId });
@@ -56,7 +55,7 @@ WHERE id = @Id";
             Execute(sql, tnote);
         }
 
-        /// <summary>노트만 삭제합니다 (페이지는 호출하는 곳이 먼저 DeleteByTnoteId 로 삭제).</summary>
+        /// <summary>노트 삭제</summary>
         public void Delete(long id)
         {
             Execute($"DELETE FROM {Table} WHERE id = @id", new { id });

@@ -76,7 +76,7 @@ namespace chsMain.Shareds
         /// <summary>수검자의 exam_status 행이 없으면 만들고 작성 상태를 기록한다.</summary>
         private static void SaveStatus(int eiAuto, string written)
         {
-            ExamDb.Execute($@"
+            ExamDb.Run($@"
 INSERT INTO exam_status SET es_eiauto = @eiAuto, {written}
 ON DUPLICATE KEY UPDATE {written}", new { eiAuto });
         }

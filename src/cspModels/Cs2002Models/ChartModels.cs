@@ -1,4 +1,3 @@
-// cs2002 진료기록(협진/초진/검사/처방/태블릿노트) 테이블 모델
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace cspModels.Cs2002

@@ -1,4 +1,3 @@
-// cs2002 원무(환자/보험/접수/동의) 테이블 모델
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace cspModels.Cs2002

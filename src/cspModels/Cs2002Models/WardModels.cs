@@ -1,4 +1,3 @@
-// cs2002 병동(입원/간호) 테이블 모델
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace cspModels.Cs2002

@@ -1,4 +1,3 @@
-// 진료 내역 월 테이블 (jy{yyyyMM}) 모델
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace cspModels.Jinryo

@@ -2,12 +2,12 @@ using System.ComponentModel.DataAnnotations.Schema;
 
 namespace elratiaMain.Models
 {
-    /// <summary>우울증 평가: 속성과 컬럼은 chsMain.Models.ExamDepressionModel (같은 모델을 두 이름으로 쓴다)</summary>
+    /// <summary>우울증 평가 (exam_depression)</summary>
     public class ExamDepressionModel : chsMain.Models.ExamDepressionModel
     {
     }
 
-    /// <summary>인지기능 평가: 속성과 컬럼은 chsMain.Models.ExamCoglmpModel (같은 모델을 두 이름으로 쓴다)</summary>
+    /// <summary>인지기능 평가 (exam_coglmp)</summary>
     public class ExamCoglmpModel : chsMain.Models.ExamCoglmpModel
     {
     }
