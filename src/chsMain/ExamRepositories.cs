@@ -25,7 +25,7 @@ namespace chsMain
         }
 
         /// <summary>eiauto 로 행이 있으면 수정, 없으면 추가한다 (eiauto 컬럼은 UNIQUE).</summary>
-        public static long Upsert(object model)
+        public static void Upsert(object model)
         {
             var columns = model.GetType().GetProperties()
                 .Where(p => ColumnOf(p) != null)
@@ -38,10 +38,10 @@ INSERT INTO {TableOf(model.GetType())}
 VALUES ({string.Join(", ", columns.Select(c => c.Param))})
 ON DUPLICATE KEY UPDATE {string.Join(", ", columns.Select(c => $"{c.Column} = VALUES({c.Column})"))}";
 
-            return Run(sql, model);
+            Run(sql, model);
         }
 
-        public static long Run(string sql, object param) => Db.Execute(sql, param);
+        public static void Run(string sql, object param) => Db.Execute(sql, param);
 
         private static string TableOf(System.Type type) => type.GetCustomAttribute<TableAttribute>(true).Name;
 

@@ -35,7 +35,7 @@ FROM doctor";
             return MyConnection.Query<DoctorModel>(sql, new { doctorCode });
         }
 
-        internal static DoctorModel FindRow(string doctorCode, string ymd)
+        internal static DoctorModel FindRow(string doctorCode)
         {
             if (string.IsNullOrEmpty(doctorCode)) return null;
             return Load(doctorCode).FirstOrDefault();
@@ -44,7 +44,7 @@ FROM doctor";
         /// <summary>의사의 사업장 (없으면 "")</summary>
         public static string GetSaup(string doctorCode, string ymd)
         {
-            return FindRow(doctorCode, ymd)?.saup ?? "";
+            return FindRow(doctorCode)?.saup ?? "";
         }
 
         /// <summary>의사들의 사업장 목록</summary>
@@ -74,7 +74,7 @@ FROM doctor";
                 jinchal = jinchal ?? "";
                 if (!_rows.TryGetValue(jinchal, out var found))
                 {
-                    _rows[jinchal] = found = FindRow(jinchal, ymd) ?? new DoctorModel { code = jinchal, name = "", myung = "", kwamok = "", saup = "" };
+                    _rows[jinchal] = found = FindRow(jinchal) ?? new DoctorModel { code = jinchal, name = "", myung = "", kwamok = "", saup = "" };
                 }
                 return found;
             }

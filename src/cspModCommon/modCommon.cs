@@ -265,7 +265,7 @@ namespace cspModCommon
         /// <summary>의사의 진료과목 코드</summary>
         public static string doctorKwamokSeek(string doctorCode, string ymd)
         {
-            return DoctorData.FindRow(doctorCode, ymd)?.kwamok ?? "";
+            return DoctorData.FindRow(doctorCode)?.kwamok ?? "";
         }
 
         /// <summary>만 나이 (계산할 수 없으면 "")</summary>
