@@ -6,10 +6,10 @@ namespace cspModCommon
     /// <summary>간호기록 (table ns)</summary>
     public static class NsData
     {
-        /// <summary>삭제되지 않은 간호기록</summary>
+        /// <summary>간호기록 (includeDeleted 이면 삭제된 기록도)</summary>
         public static IEnumerable<NsRow> GetList(string fields, string where, bool includeDeleted)
         {
-            return MyConnection.Query<NsRow>($"SELECT {fields} FROM ns WHERE ns_dc <> '1' {where}");
+            return MyConnection.Query<NsRow>($"SELECT {fields} FROM ns WHERE {(includeDeleted ? "1=1" : "ns_dc <> '1'")} {where}");
         }
     }
 

@@ -6,10 +6,10 @@ namespace cspModCommon
     /// <summary>경과기록 (table progressnote)</summary>
     public static class ProgressNoteData
     {
-        /// <summary>삭제되지 않은 경과기록</summary>
+        /// <summary>경과기록 (includeDeleted 이면 삭제된 기록도)</summary>
         public static IEnumerable<ProgressNoteRow> GetList(string fields, string where, bool includeDeleted = false)
         {
-            return MyConnection.Query<ProgressNoteRow>($"SELECT {fields} FROM progressnote WHERE prog_dc <> '1' {where}");
+            return MyConnection.Query<ProgressNoteRow>($"SELECT {fields} FROM progressnote WHERE {(includeDeleted ? "1=1" : "prog_dc <> '1'")} {where}");
         }
     }
 

@@ -197,7 +197,7 @@ namespace cspModCommon
             return $"CAST(AES_DECRYPT(UNHEX({column}), '{SqlStr(JuminKey)}') AS CHAR) AS {alias}";
         }
 
-        /// <summary>암호문(hex)인 주민번호 복호화, 암호문이 아니면 그대로</summary>
+        /// <summary>암호문(hex)인 주민번호 복호화 (key 가 비면 설정의 키), 암호문이 아니면 그대로</summary>
         public static string DecryptValue(string value, string key)
         {
             if (string.IsNullOrEmpty(value) || value.Length % 32 != 0 || !value.All(Uri.IsHexDigit))
@@ -205,7 +205,7 @@ namespace cspModCommon
                 return value;
             }
 
-            var keyBytes = Encoding.UTF8.GetBytes(JuminKey);
+            var keyBytes = Encoding.UTF8.GetBytes(string.IsNullOrEmpty(key) ? JuminKey : key);
             var aesKey = new byte[16];
             for (int i = 0; i < keyBytes.Length; i++)
             {

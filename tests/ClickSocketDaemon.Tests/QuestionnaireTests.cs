@@ -149,7 +149,7 @@ INSERT INTO exam_general (gn_eiauto, gn_j_smoking, gn_j_alcohol, gn_j_exercise) 
                 eiAuto = 990131,
                 n1 = new { has = "1", symptom = "속쓰림" },
                 n2 = new { has = "1", kg = 5 },
-                n3 = new { stomach = new { has = "1", parents = "1", sister = "1" }, breast = none, colon = none, liver = none, cervical = none, lung = none, etc = new { has = "1", children = "1", kind = "갑상선암" } },
+                n3 = new { stomach = new { has = "1", parents = "1", sister = "1" }, breast = none, colon = none, cervical = none, lung = none, etc = new { has = "1", children = "1", kind = "갑상선암" } },
                 n4 = new { weJoyung = "1", ganChoumpa = "2" },
                 n5 = new { has = "1", weyum = "1" },
                 n6 = none, n7 = none,

@@ -124,6 +124,8 @@ namespace ClickSocketDaemon.Tests
             string Codes(GetPrescriptionsResult r) => string.Join(",", r.Select(p => $"{p.Id.Split('|')[0]}:" +
                 string.Join("+", p.Diagnosises.Select(d => d.Code).Concat(p.MedicalNotes.Select(n => n.Code)).Concat(p.Orders.Select(o => o.Code)))));
             Assert.Equal("20240312:K297", Codes(Prescriptions(new PrescriptionCondition { Dis = true })));
+            Assert.Equal("20240312:K297", Codes(Prescriptions(new PrescriptionCondition { Dis = true, Order = new OrdersOptions() })));
+            Assert.Equal(Codes(Prescriptions()), Codes(Prescriptions(new PrescriptionCondition())));
             Assert.Equal("20240312:N01,20240312:E01", Codes(Prescriptions(new PrescriptionCondition { Note = true, Order = new OrdersOptions { Exam = true } })));
             Assert.Equal("20240312:P02,20240310:I01", Codes(Prescriptions(new PrescriptionCondition { Order = new OrdersOptions { Inject = true } })));
             Assert.Equal("20240312:A01+P01,20240305:A02", Codes(Prescriptions(new PrescriptionCondition { Order = new OrdersOptions { Oral = true } }, weib: 1)));
@@ -209,11 +211,11 @@ namespace ClickSocketDaemon.Tests
                     string.Join(",", results.Select((r, i) => $"(@g,@c,{i},'{r.Name}','g/dL','20240316','정상','{r.Value}','{r.Range}')")));
                 return Scalar<long>($"SELECT gd_auto FROM gd03 WHERE gd_chart = 'WEBR10' AND gd_ymd = '{ymd}'");
             }
-            var male = Order("20240315", "M", "45", ("WBC", "12", wbc), ("Hb", "11", hb), ("PLT", "250", "150|400|150|400|150|400"), ("ESR", "", wbc));
+            var male = Order("20240315", "M", "45", ("WBC", "12", wbc), ("Hb", "11", hb), ("PLT", "250", "150|400|150|400|150|400"), ("ESR", "", wbc), ("CRP", "음성", wbc));
             Order("20240314", "F", "5", ("WBC", "12", wbc), ("Hb", "11.5", hb));
             Order("20240313", "F", "30", ("WBC", "10.5", wbc), ("Hb", "12.5", hb), ("PLT", "90", "150|400|150|400|150|400"));
             var labs = Get<IGetLabsService>().GetLabs(new GetLabsDto { ChartNo = "WEBR10", StartYmd = "20240301", EndYmd = "20240331", Count = 10 });
-            Assert.Equal("1,-1,0,0|0,0|0,0,-1", string.Join("|", labs.Select(l => string.Join(",", l.LabDetails.Select(d => d.UpDown)))));
+            Assert.Equal("1,-1,0,0,0|0,0|0,0,-1", string.Join("|", labs.Select(l => string.Join(",", l.LabDetails.Select(d => d.UpDown)))));
             Assert.Equal($"{male}|처방일:2024-03-15;외/입:입원;유형:건강보험|공복", $"{labs[0].Id}|{Txt(labs[0].Headers)}|{labs[0].Chamgo}");
             var d0 = labs[0].LabDetails[0];
             var laAuto = Scalar<long>($"SELECT la_auto FROM la202403 WHERE la_gdauto = {male} AND la_dup = 0");

@@ -167,6 +167,7 @@ INSERT INTO doctor (doctor_code, doctor_ymd, doctor_name, doctor_myung) VALUES (
             var all = Show(wards.GetWards(new GetWardsDto { UserId = "webw-doc", Page = 1, Count = 1000 }));
             Assert.Contains("WW11/01,WW13/02", all);
             Assert.Contains("WW14/01", all);
+            Assert.Equal("", Show(wards.GetWards(new GetWardsDto { UserId = Nurse, Page = 2, PageStartIndex = 1, Count = 1 })));
         }
 
         [Fact]
@@ -214,6 +215,8 @@ INSERT INTO doctor (doctor_code, doctor_ymd, doctor_name, doctor_myung) VALUES (
             Assert.Equal("1:A,2:b,3:d", Pages());
             Assert.Equal(1, Scalar<int>("SELECT COUNT(*) FROM tnote WHERE chart = 'WW22'"));
             Assert.Equal(new[] { 2, 2 }, new[] { Logs("tnote", "UPDATE"), Logs("tnote_item", "DELETE") + Logs("tnote_item", "UPDATE") });
+            Assert.True(tnote.SaveTnote(Dto()).Success);
+            Assert.Equal("", Pages());
 
             var delete = new DeleteTnoteDto { ChartNo = "WW22", Ymd = Day(0), Kind = "2", UserId = Nurse };
             var deleted = tnote.DeleteTnote(delete);

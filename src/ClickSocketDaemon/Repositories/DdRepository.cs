@@ -42,7 +42,13 @@ namespace ClickSocketDaemon.Repositories {
           orderConditions.Add("dd_hcode = '08'");
         }
 
-        conditions.Add("(dd_gubun = 'B' AND (" + string.Join(" OR ", orderConditions) + "))");
+        if (orderConditions.Count > 0) {
+          conditions.Add("(dd_gubun = 'B' AND (" + string.Join(" OR ", orderConditions) + "))");
+        }
+      }
+
+      if (conditions.Count == 0) {
+        return "";
       }
 
       string conditionStr = string.Join(" OR ", conditions);

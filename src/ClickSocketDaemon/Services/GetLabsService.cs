@@ -95,7 +95,8 @@ namespace ClickSocketDaemon.Services
             int abDown = 0;
             var high = 0f;
             var low = 0f;
-            float.TryParse(laValue, out float cVal);
+            if (!float.TryParse(laValue, out float cVal))
+                return 0;
             int.TryParse(gd.Nai, out int age);
             if (age < 8)
             {

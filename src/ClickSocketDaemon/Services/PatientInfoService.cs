@@ -147,7 +147,7 @@ namespace ClickSocketDaemon.Services
             var words = WordsToQuery(dto.SearchWords, word => $"pp_progress LIKE '%{word}%'");
             return PtProgressData.GetList(
                     "pp_auto, pp_yscode, pp_ysmyung, pp_progress, pp_opername, pp_ymd",
-                    $"{words} AND pp_chart = '{EscapeSql(dto.ChartNo)}' AND pp_ymd >= '{EscapeSql(dto.StartYmd)}' AND pp_ymd <= '{EscapeSql(dto.EndYmd)}' LIMIT {dto.PageStartIndex}, {dto.Count}"
+                    $"{words} AND pp_chart = '{EscapeSql(dto.ChartNo)}' AND pp_ymd >= '{EscapeSql(dto.StartYmd)}' AND pp_ymd <= '{EscapeSql(dto.EndYmd)}' ORDER BY pp_ymd DESC, pp_auto DESC LIMIT {dto.PageStartIndex}, {dto.Count}"
                 )
                 .Select(res => new PtProgress
                 {

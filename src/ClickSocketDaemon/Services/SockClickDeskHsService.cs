@@ -73,8 +73,7 @@ namespace ClickSocketDaemon.Services
             {
                 if ((DateTime.Now - currentDateTime).TotalSeconds >= 10 && thread.IsAlive)
                 {
-                    Process.GetCurrentProcess().Kill();
-                    return null;
+                    throw new SocketIOException("QR 조회 시간이 초과되었습니다.");
                 }
             }
 

@@ -44,7 +44,7 @@ namespace ClickSocketDaemon.Services
             {
                 new ExceptionLogService().LoggingErrorAsync(e);
                 OnLogging?.Invoke($"[{kind}] 오류: {e.Message}");
-                throw new Exception(e.Message);
+                throw;
             }
         }
 
@@ -101,7 +101,7 @@ namespace ClickSocketDaemon.Services
                 return;
             }
 
-            if (!String.IsNullOrEmpty(_room))
+            if (!String.IsNullOrEmpty(_room) && connect)
             {
                 this._sock.JoinRoom(_room);
             }

@@ -37,14 +37,15 @@ namespace ClickSocketDaemon.Services
 
         private IEnumerable<IbwonModel> GetCachedWards(GetWardsDto dto)
         {
-            var wards = _cacheService.GetCache<IEnumerable<IbwonModel>>(CacheKeys.Wards);
+            var cached = _cacheService.GetCache<System.Tuple<string, IEnumerable<IbwonModel>>>(CacheKeys.Wards);
+            var wards = cached?.Item1 == dto.UserId ? cached.Item2 : null;
 
             void SetNewWards()
             {
                 MemberData.GetModel(dto.UserId);
                 var wardCodes = GetWardCodes(dto.UserId);
                 wards = _ibwonRepository.GetWards(dto, wardCodes);
-                _cacheService.SetCache(CacheKeys.Wards, wards, expirationInterval: 60);
+                _cacheService.SetCache(CacheKeys.Wards, System.Tuple.Create(dto.UserId, wards), expirationInterval: 60);
             }
 
             if (dto.Page == 1)

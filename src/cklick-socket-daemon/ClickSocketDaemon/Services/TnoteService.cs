@@ -151,7 +151,7 @@ namespace ClickSocketDaemon.Services
 
         private void DeleteTnoteItems(System.Collections.Generic.List<TnoteItem> tnoteItems, SaveTnoteDto dto)
         {
-            var maxPage = dto.Data.Max(d => d.Page);
+            var maxPage = dto.Data.Select(d => d.Page).DefaultIfEmpty().Max();
             var deleteKeys = tnoteItems.Where(i => i.Page > maxPage).Select(x => x.Id);
 
             if (deleteKeys.Any())

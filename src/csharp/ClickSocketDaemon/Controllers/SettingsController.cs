@@ -35,6 +35,7 @@ namespace ClickSocketDaemon.Controllers
 			catch (Exception e)
 			{
 				LogUtils.Save(e.ToString());
+				MessageBox.Show("저장에 실패했습니다: " + e.Message);
 			}
 		}
 
