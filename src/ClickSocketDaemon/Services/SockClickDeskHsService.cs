@@ -11,7 +11,6 @@ using ClickSocketDaemon.Repositories;
 using cspCareSupply;
 using ClickSocketDaemon.Utils;
 using cspEMRJupsu;
-using System.Diagnostics;
 
 namespace ClickSocketDaemon.Services
 {
