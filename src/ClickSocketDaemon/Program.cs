@@ -40,7 +40,7 @@ namespace ClickSocketDaemon
             // 소켓 / 계정
             services.AddSingleton<ISockIOHsService, SockIOHsService>();
             services.AddSingleton<ISockClickDeskHsService, SockClickDeskHsService>();
-            services.AddSingleton<ISockIOWebAppService, BeldeVio.Services.SockIOWebAppService>();
+            services.AddSingleton<ISockIOWebAppService, SockIOWebAppService>();
             services.AddSingleton<IHsService, HsService>();
             services.AddSingleton<IApiService, ApiService>();
             services.AddSingleton<IHsUserService, HsUserService>();

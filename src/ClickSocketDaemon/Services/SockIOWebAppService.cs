@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using BeldeVio.Services;
-using ClickSocketDaemon.Services;
 using cspCareSupply;
 using cspModCommon;
 using cspModels;
@@ -15,7 +13,7 @@ using SocketIOLib;
 using SocketIOLib.QuestionnaireApp;
 using SocketIOLib.WebApp.Dto;
 
-namespace BeldeVio.Services
+namespace ClickSocketDaemon.Services
 {
     public class SockIOWebAppService : SockIOServiceBase, ISockIOWebAppService
     {
