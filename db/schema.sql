@@ -4,7 +4,7 @@ CREATE DATABASE IF NOT EXISTS exam DEFAULT CHARACTER SET utf8mb4;
 
 USE cs2002;
 
--- cs2002 tables read/written by the daemon's repositories (src/**/Repositories, src/DataAccessLayer, src/cspModels).
+-- cs2002 tables read/written by the daemon's repositories (src/ClickSocketDaemon/Repositories, src/cspModels).
 -- Dates are yyyyMMdd strings, times HHmm/HHmmss strings. Non-key columns are nullable with DEFAULT '':
 -- the repositories' INSERTs bind every model property, and some of those may be null.
 
@@ -468,7 +468,7 @@ CREATE TABLE IF NOT EXISTS consult (
   con_dc VARCHAR(1) DEFAULT '0'
 ) DEFAULT CHARSET=utf8mb4;
 
--- 초진기록 (FirstChartRespository)
+-- 초진기록 (FirstChartRepository)
 CREATE TABLE IF NOT EXISTS firstchart (
   fc_auto BIGINT AUTO_INCREMENT PRIMARY KEY,
   fc_chart VARCHAR(20) NOT NULL DEFAULT '',

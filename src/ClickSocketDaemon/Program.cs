@@ -66,11 +66,11 @@ namespace ClickSocketDaemon
             services.AddSingleton<IBhRepository, BhRepository>();
             services.AddSingleton<IChLaRepository, ChLaRepository>();
             services.AddSingleton<IConsultRepository, ConsultRepository>();
-            services.AddSingleton<IDdRepsitory, DdRepository>();
+            services.AddSingleton<IDdRepository, DdRepository>();
             services.AddSingleton<IDoctorRepository, DoctorRepository>();
             services.AddSingleton<IExamGenQuestionnaireRepository, ExamGenQuestionnaireRepository>();
             services.AddSingleton<IExamGumjinRepository, ExamGumjinRepository>();
-            services.AddSingleton<IFirstChartRespository, FirstChartRespository>();
+            services.AddSingleton<IFirstChartRepository, FirstChartRepository>();
             services.AddSingleton<IGd03Repository, Gd03Repository>();
             services.AddSingleton<IIbwonRepository, IbwonRepository>();
             services.AddSingleton<IIlbanFormRepository, IlbanFormRepository>();

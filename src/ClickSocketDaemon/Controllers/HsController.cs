@@ -97,7 +97,7 @@ namespace ClickSocketDaemon.Controllers
         /// <summary>
         /// Log in 처리
         /// </summary> 
-        private async Task ProcessLogging(Func<Task<bool>> callback)
+        private async Task ProcessLogin(Func<Task<bool>> callback)
         {
             _view.SetLoginProgressStatus(LoginProgressStatus.LOADING);
             try
@@ -116,7 +116,7 @@ namespace ClickSocketDaemon.Controllers
         /// </summary>
         public async Task SignIn()
         {
-            await ProcessLogging(async () =>
+            await ProcessLogin(async () =>
             {
                 LoadSettings();
 

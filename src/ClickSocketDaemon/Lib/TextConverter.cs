@@ -2,7 +2,7 @@ using cspModCommon;
 
 namespace ClickSocketDaemon.Lib.Converters
 {
-    public static class TextConterter
+    public static class TextConverter
     {
         public static string YuhyungToText(this string yuhyung)
         {

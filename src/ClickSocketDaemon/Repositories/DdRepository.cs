@@ -4,7 +4,7 @@ using cspModels.Cs2002;
 using SocketIOLib.WebApp.Dto;
 
 namespace ClickSocketDaemon.Repositories {
-  public class DdRepository : RepositoryBase<Dd>, IDdRepsitory {
+  public class DdRepository : RepositoryBase<Dd>, IDdRepository {
     private string GetConditionQuery(PrescriptionCondition condition) {
       if (condition == null) {
         return "";

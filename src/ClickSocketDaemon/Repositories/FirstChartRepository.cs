@@ -5,9 +5,9 @@ using System.Collections.Generic;
 
 namespace ClickSocketDaemon.Repositories
 {
-    public class FirstChartRespository : RepositoryBase<cspModels.Cs2002.Firstchart>, IFirstChartRespository
+    public class FirstChartRepository : RepositoryBase<cspModels.Cs2002.Firstchart>, IFirstChartRepository
     {
-        public FirstChartRespository() : base("cs2002")
+        public FirstChartRepository() : base("cs2002")
         { }
 
         public IEnumerable<cspModels.Cs2002.Firstchart> Find(GetFirstChartsDto dto)

@@ -10,20 +10,20 @@ namespace ClickSocketDaemon.Repositories {
 
     public System.Collections.Generic.IEnumerable<JoinedIbwon> Find(FindArgs args) {
       string whereSql = WjSql.GetSearchSql(args);
-      string fChart = "DATE_FORMAT(now(), '%Y%m%d')";
+      string today = "DATE_FORMAT(now(), '%Y%m%d')";
 
       string sql = $@"
 WITH it AS (
   SELECT 
     it_auto, it_chart, it_ibymd, 
-    usf_bsh_latestdata(it_chart, {fChart}, it_ibymd) AS BshData
+    usf_bsh_latestdata(it_chart, {today}, it_ibymd) AS BshData
   FROM it
-  WHERE it_ibymd <= {fChart}
+  WHERE it_ibymd <= {today}
 ),
 ich AS (
   SELECT ch_itauto, ch_yuhyung FROM ich
-  WHERE ch_startymd <= {fChart}
-  AND (ch_endymd = '' OR ch_endymd >= {fChart})
+  WHERE ch_startymd <= {today}
+  AND (ch_endymd = '' OR ch_endymd >= {today})
   AND ch_jabo < '1'
 ),
 wj AS (

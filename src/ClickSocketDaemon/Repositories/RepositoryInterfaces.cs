@@ -10,7 +10,7 @@ namespace ClickSocketDaemon.Repositories
 
     public interface IConsultRepository { IEnumerable<Consult> Find(FindConsultArgs args); }
 
-    public interface IDdRepsitory { IEnumerable<string> FindYmdsDesc(FindPrescriptionArgs args); IEnumerable<Dd> FindByYmds(FindPrescriptionArgs args, IEnumerable<string> ymds); }
+    public interface IDdRepository { IEnumerable<string> FindYmdsDesc(FindPrescriptionArgs args); IEnumerable<Dd> FindByYmds(FindPrescriptionArgs args, IEnumerable<string> ymds); }
 
     public interface IDoctorRepository { IEnumerable<Doctor> FindAll(); }
 
@@ -18,7 +18,7 @@ namespace ClickSocketDaemon.Repositories
 
     public interface IExamGumjinRepository { IEnumerable<chsMain.Models.ExamGumJinModel> Find(int eiAuto); }
 
-    public interface IFirstChartRespository { IEnumerable<Firstchart> Find(SocketIOLib.WebApp.Dto.GetFirstChartsDto dto); }
+    public interface IFirstChartRepository { IEnumerable<Firstchart> Find(SocketIOLib.WebApp.Dto.GetFirstChartsDto dto); }
 
     public interface IGd03Repository { IEnumerable<Gd> GetGumsaList(GetGumsaListArgs args); }
 

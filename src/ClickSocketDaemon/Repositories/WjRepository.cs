@@ -9,10 +9,10 @@ namespace ClickSocketDaemon.Repositories {
     }
 
     public Wj FindByJumin(string jumin) {
-      string jumin2 = modCommon.Encryptsql(jumin);
+      string encJumin = modCommon.Encryptsql(jumin);
       string sql = @"
 SELECT wj_auto, wj_chart, wj_csuname, wj_birthday, wj_sex, wj_jinchal FROM wj 
-WHERE wj_jumin = " + jumin2;
+WHERE wj_jumin = " + encJumin;
       return QueryFirst(sql);
     }
 

@@ -3,7 +3,7 @@ using ClickSocketDaemon.Utils;
 using Newtonsoft.Json;
 using System.Net;
 using System.Threading.Tasks;
-using CM = ClickSocketDaemon.Constants.UrlPaths;
+using ClickSocketDaemon.Constants;
 
 namespace ClickSocketDaemon.Services
 {
@@ -18,7 +18,7 @@ namespace ClickSocketDaemon.Services
 
         public async Task<HsUser> FetchSignIn(SignInDto dto)
         {
-            var httpResponseMessage = await HttpUtil.PostAsync(CM.SIGNIN_URL, dto);
+            var httpResponseMessage = await HttpUtil.PostAsync(UrlPaths.SIGNIN_URL, dto);
 
             if (httpResponseMessage.StatusCode == HttpStatusCode.OK)
             {
@@ -32,7 +32,7 @@ namespace ClickSocketDaemon.Services
 
         public async Task<WebAppSettingsReadingDto> FetchReadingSettings()
         {
-            var httpResponseMessage = await HttpUtil.GetAsync(CM.READING_URL(_hsUserService.User.Id)).ConfigureAwait(false);
+            var httpResponseMessage = await HttpUtil.GetAsync(UrlPaths.READING_URL(_hsUserService.User.Id)).ConfigureAwait(false);
 
             if (httpResponseMessage.StatusCode == HttpStatusCode.OK)
             {

@@ -23,7 +23,7 @@ namespace ClickSocketDaemon.Services
                 Jinchal = bsh.Jinchal,
                 IbYmd = it.Ibymd,
                 WardName = clsIt.GetBsCodeStr_DongSil(bsh.Bscode),
-                YuhyungName = TextConterter.YuhyungToText(ich.Yuhyung),
+                YuhyungName = TextConverter.YuhyungToText(ich.Yuhyung),
             };
         }
     }

@@ -33,13 +33,13 @@ namespace ClickSocketDaemon.Services
                     results.Select(res => new Consultation
                     {
                         Id = res.Auto.ToString(),
-                        Title = TextConterter.ConsultGubunToText(res.Gubun),
+                        Title = TextConverter.ConsultGubunToText(res.Gubun),
                         From = new ConsultationFrom
                         {
                             Headers = new System.Collections.Generic.List<ContentInfo>
                             {
-                                new ContentInfo{ Title = "의뢰시작일자", Text = TextConterter.FormatDateShortText(res.Ymd) },
-                                new ContentInfo{ Title = "유형", Text = TextConterter.YuhyungToText(res.Fromyuhyung) },
+                                new ContentInfo{ Title = "의뢰시작일자", Text = TextConverter.FormatDateShortText(res.Ymd) },
+                                new ContentInfo{ Title = "유형", Text = TextConverter.YuhyungToText(res.Fromyuhyung) },
                                 new ContentInfo{ Title = "진료실", Text = doctor.GetMyung(res.Fromjinchal, res.Ymd) }
                             },
                             Request = res.Request
@@ -48,8 +48,8 @@ namespace ClickSocketDaemon.Services
                         {
                             Headers = new System.Collections.Generic.List<ContentInfo>
                             {
-                                new ContentInfo{ Title = "의뢰종료일자", Text = TextConterter.FormatDateShortText(res.EndYmd) },
-                                new ContentInfo{ Title = "유형", Text = TextConterter.YuhyungToText(res.Toyuhyung) },
+                                new ContentInfo{ Title = "의뢰종료일자", Text = TextConverter.FormatDateShortText(res.EndYmd) },
+                                new ContentInfo{ Title = "유형", Text = TextConverter.YuhyungToText(res.Toyuhyung) },
                                 new ContentInfo{ Title = "진료실", Text = doctor.GetMyung(res.Tojinchal, res.Ymd) }
                             },
                             Response = res.ConConsult

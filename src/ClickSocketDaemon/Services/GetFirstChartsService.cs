@@ -7,15 +7,15 @@ namespace ClickSocketDaemon.Services
 {
     public class GetFirstChartsService : IGetFirstChartsService
     {
-        private readonly IFirstChartRespository _firstChartRespository;
-        public GetFirstChartsService(IFirstChartRespository firstChartRespository)
+        private readonly IFirstChartRepository _firstChartRepository;
+        public GetFirstChartsService(IFirstChartRepository firstChartRepository)
         {
-            _firstChartRespository = firstChartRespository;
+            _firstChartRepository = firstChartRepository;
         }
 
         public GetFirstChartsResult GetFirstCharts(GetFirstChartsDto dto)
         {
-            var result = new GetFirstChartsResult(_firstChartRespository.Find(dto)
+            var result = new GetFirstChartsResult(_firstChartRepository.Find(dto)
                 .Select(res => {
                     var details = new System.Collections.Generic.List<ContentInfo>();
                     System.Action<ContentInfo> add = (args) => {

@@ -28,7 +28,7 @@ namespace ClickSocketDaemon.Services
             MemberRepository.GetIdAndNames();
             var query = from res in finds
                         group res by res.Ymd;
-            using (var findMemeber = new FindMember())
+            using (var findMember = new FindMember())
             {
                 var result = new GetInsulinsResult(query.Select(gr =>
                 {
@@ -50,7 +50,7 @@ namespace ClickSocketDaemon.Services
                     {
                         Id = gr.Key,
                         WriteDateShortText = $"{ cspModCommon.modCommon.sFormat(gr.Key, "0000-00-00")}",
-                        ManagerName = findMemeber.GetNameById(firstItem.Inuser),
+                        ManagerName = findMember.GetNameById(firstItem.Inuser),
                         Details = details.ToList()
                     };
                 }));

@@ -92,7 +92,7 @@ namespace ClickSocketDaemon.Services
             if (laValue == "")
                 return 0;
 
-            int abDown = 0;
+            int upDown = 0;
             var high = 0f;
             var low = 0f;
             if (!float.TryParse(laValue, out float cVal))
@@ -118,15 +118,15 @@ namespace ClickSocketDaemon.Services
             {
                 if (cVal > high)
                 {
-                    abDown = 1;
+                    upDown = 1;
                 }
                 if (cVal < low)
                 {
-                    abDown = -1;
+                    upDown = -1;
                 }
             }
 
-            return abDown;
+            return upDown;
         }
     }
 }

@@ -70,7 +70,7 @@ namespace ClickSocketDaemon.Services
                 Jinchal = wj.Jinchal,
                 IbYmd = "",
                 WardName = "",
-                YuhyungName = TextConterter.YuhyungToText(wj.Yuhyung)
+                YuhyungName = TextConverter.YuhyungToText(wj.Yuhyung)
             }).ToList();
         }
 

@@ -9,17 +9,17 @@ namespace ClickSocketDaemon.Services
 {
     public class GetPrescriptionsService : IGetPrescriptionsService
     {
-        private readonly IDdRepsitory _ddRepsitory;
-        public GetPrescriptionsService(IDdRepsitory ddRepsitory)
+        private readonly IDdRepository _ddRepository;
+        public GetPrescriptionsService(IDdRepository ddRepository)
         {
-            _ddRepsitory = ddRepsitory;
+            _ddRepository = ddRepository;
         }
 
         public GetPrescriptionsResult GetPrescriptions(GetPrescriptionsDto dto)
         {
             if (string.IsNullOrEmpty(dto.ChartNo)) return null;
             var isHanbang = modCommon.GetHanbangBySaup(dto.Saup);
-            var ymds = _ddRepsitory.FindYmdsDesc(new FindPrescriptionArgs
+            var ymds = _ddRepository.FindYmdsDesc(new FindPrescriptionArgs
             {
                 Chart = dto.ChartNo,
                 Symd = dto.StartYmd,
@@ -33,7 +33,7 @@ namespace ClickSocketDaemon.Services
           
             if (ymds.Count() == 0) return new GetPrescriptionsResult(new System.Collections.Generic.List<Prescription>());
 
-            var finds = _ddRepsitory.FindByYmds(new FindPrescriptionArgs
+            var finds = _ddRepository.FindByYmds(new FindPrescriptionArgs
             {
                 Chart = dto.ChartNo,
                 Condition = dto.Condition,

@@ -19,16 +19,16 @@ namespace ClickSocketDaemon.Services
                 $"AND prog_dc <> '1' ORDER BY prog_ymd DESC, prog_time DESC LIMIT {dto.PageStartIndex}, {dto.Count}"
             , false);
 
-            using (var findMemeber = new FindMember())
+            using (var findMember = new FindMember())
             using (var findDoctor = new FindDoctor())
             {
                 return new GetProgressNotesResult(progressNoteModels.Select(p => new ProgressNote
                 {
                     Id = p.auto.ToString(),
                     WriteDateFullText = FormatUtil.GetDateFullText(p.ymd, p.time),
-                    TypeName = TextConterter.YuhyungToText(p.yuhyung),
+                    TypeName = TextConverter.YuhyungToText(p.yuhyung),
                     Detail = p.progress,
-                    Writer = findMemeber.GetNameById(p.username),
+                    Writer = findMember.GetNameById(p.username),
                     DoctorName = findDoctor.GetName(p.jinchal, p.ymd)
                 }));
             }

@@ -45,7 +45,7 @@ namespace ClickSocketDaemon.Services
                 MemberData.GetModel(dto.UserId);
                 var wardCodes = GetWardCodes(dto.UserId);
                 wards = _ibwonRepository.GetWards(dto, wardCodes);
-                _cacheService.SetCache(CacheKeys.Wards, System.Tuple.Create(dto.UserId, wards), expirationInterval: 60);
+                _cacheService.SetCache(CacheKeys.Wards, System.Tuple.Create(dto.UserId, wards), expirationInSeconds: 60);
             }
 
             if (dto.Page == 1)

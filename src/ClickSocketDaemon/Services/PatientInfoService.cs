@@ -118,7 +118,7 @@ namespace ClickSocketDaemon.Services
                 {
                     Id = p.auto.ToString(),
                     WriteDateFullText = GetDateFullText(p.ymd, p.time),
-                    TypeName = TextConterter.YuhyungToText(p.yuhyung),
+                    TypeName = TextConverter.YuhyungToText(p.yuhyung),
                     Detail = p.progress,
                     Writer = GetUserNameById(p.username),
                     DoctorName = FindDoctor.GetDoctorModel(p.jinchal, Ymd).name

@@ -43,7 +43,7 @@ namespace ClickSocketDaemon.Services
 
     public interface ICacheService
     {
-        void SetCache<T>(CacheKeys key, T value, int expirationInterval);
+        void SetCache<T>(CacheKeys key, T value, int expirationInSeconds);
         T GetCache<T>(CacheKeys key);
         void RemoveCache(CacheKeys key);
     }

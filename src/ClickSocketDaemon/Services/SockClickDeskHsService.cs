@@ -46,7 +46,7 @@ namespace ClickSocketDaemon.Services
             _sock.OnReceiveMobilePatient += _sock_OnReceiveMobilePatient;
             _sock.OnCheckMobilePatientConsentDto += _sock_OnCheckMobilePatientConsentDto;
             _sock.OnSaveMobilePatientConsentDto += _sock_OnSaveMobilePatientConsentDto;
-            _sock.OnFetchHealthCheckUpList += _sock_OnFetchHealthCheckUpListDto;
+            _sock.OnFetchHealthCheckUpList += _sock_OnFetchHealthCheckUpList;
 
             await _sock.Connect(new SocketIOLib.IOLSetting() { Url = "https://sock.vendor.example/desk" });
         }
@@ -245,7 +245,7 @@ namespace ClickSocketDaemon.Services
             });
         }
 
-        private void _sock_OnFetchHealthCheckUpListDto(SocketIOLib.QuestionnaireApp.Models.FetchHealthCheckUpListDto dto, Action<FetchHealthCheckUpListResult> callback)
+        private void _sock_OnFetchHealthCheckUpList(SocketIOLib.QuestionnaireApp.Models.FetchHealthCheckUpListDto dto, Action<FetchHealthCheckUpListResult> callback)
         {
             CallbackAsync("모바일 건강검진 요청", async () =>
             {

@@ -66,7 +66,7 @@ namespace ClickSocketDaemon.Services
                 var saver = new chsMain.Shareds.SaveManager();
 
 
-                saver.SaveGenQueationnaire(dto.EiAuto, Gq);
+                saver.SaveGenQuestionnaire(dto.EiAuto, Gq);
 
                 if (Dp != null)
                 {
@@ -184,8 +184,8 @@ namespace ClickSocketDaemon.Services
                 var cgs = new CognitiveSerializer();
 
                 var result = gqfo.GetResult();
-                var dp = dps.Deserializer(dpo);
-                var cg = cgs.Deserializer(cgo);
+                var dp = dps.Deserialize(dpo);
+                var cg = cgs.Deserialize(cgo);
 
                 result.Depression = dp;
                 result.Cognitive = cg;
@@ -264,7 +264,7 @@ namespace ClickSocketDaemon.Services
                 var sm = new chsMain.Shareds.SaveManager();
                 var m = cs.Serialize(dto);
                 Console.Write(m.ToString());
-                sm.SaveCancerQueationnaire(dto.EiAuto, m);
+                sm.SaveCancerQuestionnaire(dto.EiAuto, m);
 
                 callback(true);
             });

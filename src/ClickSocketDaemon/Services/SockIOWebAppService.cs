@@ -29,7 +29,7 @@ namespace ClickSocketDaemon.Services
         private readonly IGetConsultationsService _getConsultationsService;
         private readonly IApiService _apiService;
         private readonly ICacheService _cacheService;
-        private readonly IVsService _vssOfDayService;
+        private readonly IVsService _vsService;
         private readonly IGetWardsService _getWardsService;
         private readonly ITnoteService _tnoteService;
 
@@ -46,7 +46,7 @@ namespace ClickSocketDaemon.Services
             IGetConsultationsService getConsultationsService,
             IApiService apiService,
             ICacheService cacheService,
-            IVsService getVssOfDayService,
+            IVsService vsService,
             IGetWardsService getWardsService,
             ITnoteService tnoteService
         )
@@ -63,7 +63,7 @@ namespace ClickSocketDaemon.Services
             _getConsultationsService = getConsultationsService;
             _apiService = apiService;
             _cacheService = cacheService;
-            _vssOfDayService = getVssOfDayService;
+            _vsService = vsService;
             _getWardsService = getWardsService;
             _tnoteService = tnoteService;
         }
@@ -89,7 +89,7 @@ namespace ClickSocketDaemon.Services
             _sock.OnSaveVssOfDay += _sock_OnSaveVssOfDay;
             _sock.OnDeleteVs += _sock_OnDeleteVs;
             _sock.OnGetWards += _sock_OnGetWards;
-            _sock.OnSaveTnote += _sock_OnSaveTimage;
+            _sock.OnSaveTnote += _sock_OnSaveTnote;
             _sock.OnGetTnoteItems += _sock_OnGetTnoteItems;
             _sock.OnDeleteTnote += _sock_OnDeleteTnote;
             _sock.OnGetTnoteHistories += _sock_OnGetTnoteHistories;
@@ -204,7 +204,7 @@ namespace ClickSocketDaemon.Services
             });
         }
 
-        private void _sock_OnSaveTimage(SaveTnoteDto dto, Action<SaveTnoteResult> callback)
+        private void _sock_OnSaveTnote(SaveTnoteDto dto, Action<SaveTnoteResult> callback)
         {
             Callback("태블릿 노트 저장", () =>
             {
@@ -244,7 +244,7 @@ namespace ClickSocketDaemon.Services
             Callback("바이탈 줄 삭제", () =>
             {
                 ValidateReading(dto.Ymd);
-                var result = _vssOfDayService.DeleteVs(dto);
+                var result = _vsService.DeleteVs(dto);
 
                 callback.Invoke(result);
             });
@@ -255,7 +255,7 @@ namespace ClickSocketDaemon.Services
             Callback("바이탈 당일 저장", () =>
             {
                 ValidateReading(dto.Ymd);
-                var result = _vssOfDayService.SaveVssOfDay(dto);
+                var result = _vsService.SaveVssOfDay(dto);
 
                 callback.Invoke(result);
             });
@@ -266,7 +266,7 @@ namespace ClickSocketDaemon.Services
             Callback("바이탈 당일 조회", () =>
             {
                 ValidateReading(dto.Ymd);
-                var result = _vssOfDayService.GetVssOfDay(dto);
+                var result = _vsService.GetVssOfDay(dto);
 
                 callback.Invoke(result);
             });

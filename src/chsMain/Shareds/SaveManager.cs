@@ -8,7 +8,7 @@ namespace chsMain.Shareds
     /// </summary>
     public class SaveManager
     {
-        public void SaveGenQueationnaire(int eiAuto, ExamGenQuestionnaireModel gq)
+        public void SaveGenQuestionnaire(int eiAuto, ExamGenQuestionnaireModel gq)
         {
             var repository = new ExamGenQuestionnaireRepository();
             gq.Eiauto = eiAuto;
@@ -66,7 +66,7 @@ namespace chsMain.Shareds
             SaveStatus(exercise.Eiauto, "es_lifestyleqn = 1, es_lifestyle_exercise = '1'");
         }
 
-        public void SaveCancerQueationnaire(int eiAuto, elratiaMain.Models.ExamCancerQuestionnaireModel m)
+        public void SaveCancerQuestionnaire(int eiAuto, elratiaMain.Models.ExamCancerQuestionnaireModel m)
         {
             m.Eiauto = eiAuto;
             ExamDb.Upsert(m);

@@ -6,9 +6,9 @@ namespace ClickSocketDaemon.Lib.Serializers
 {
     public class CognitiveSerializer
     {
-        public elratiaMain.Models.ExamCoglmpModel Serialize(int eiAuto, Cognitive cogitive)
+        public elratiaMain.Models.ExamCoglmpModel Serialize(int eiAuto, Cognitive cognitive)
         {
-            if (cogitive == null)
+            if (cognitive == null)
             {
                 return null;
             }
@@ -20,29 +20,29 @@ namespace ClickSocketDaemon.Lib.Serializers
 
             foreach (var i in Enumerable.Range(1, 15))
             {
-                var sourceValue = cogitive.GetPropertyValue($"N{i}");
+                var sourceValue = cognitive.GetPropertyValue($"N{i}");
                 examCognitive.SetPropertyValue($"Item{i}", sourceValue);
             }
 
             return examCognitive;
         }
 
-        public Cognitive Deserializer(elratiaMain.Models.ExamCoglmpModel examCognitive)
+        public Cognitive Deserialize(elratiaMain.Models.ExamCoglmpModel examCognitive)
         {
             if (examCognitive == null)
             {
                 return null;
             }
 
-            var cogitive = new Cognitive();
+            var cognitive = new Cognitive();
 
             foreach (var i in Enumerable.Range(1, 15))
             {
                 var sourceValue = examCognitive.GetPropertyValue($"Item{i}");
-                cogitive.SetPropertyValue($"N{i}", sourceValue);
+                cognitive.SetPropertyValue($"N{i}", sourceValue);
             }
 
-            return cogitive;
+            return cognitive;
         }
     }
 }

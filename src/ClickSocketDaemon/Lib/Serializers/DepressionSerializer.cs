@@ -31,7 +31,7 @@ namespace ClickSocketDaemon.Lib.Serializers
             return examDepression;
         }
 
-        public Depression Deserializer(elratiaMain.Models.ExamDepressionModel examDepression)
+        public Depression Deserialize(elratiaMain.Models.ExamDepressionModel examDepression)
         {
             if (examDepression == null)
             {
