@@ -26,7 +26,7 @@ namespace ClickSocketDaemon.Lib.Converters
 
         public static string FormatDateShortText(this string ymd)
         {
-            return modCommon.sFormat(ymd, "0000-00-00").ToString();
+            return modCommon.sFormat(ymd, "0000-00-00");
 
         }
     }

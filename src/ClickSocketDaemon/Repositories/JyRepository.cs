@@ -25,8 +25,7 @@ AND jy_ymd >= @Symd
 AND jy_ymd <= @Eymd
 AND jy_dc <> '1'
 ORDER BY jy_ymd DESC, jy_dup ";
-          IEnumerable<Jy> query = Query(sql, args);
-          jyList.AddRange(query);
+          jyList.AddRange(Query(sql, args));
           if (jyList.Count >= args.PageStartIndex + args.Count) {
             break;
           }

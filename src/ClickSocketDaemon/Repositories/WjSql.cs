@@ -9,8 +9,7 @@ namespace ClickSocketDaemon.Repositories {
       if (!string.IsNullOrWhiteSpace(args.SearchString)) {
         list.Add("wj_chart LIKE @SearchString");
         list.Add("wj_suname LIKE @SearchString");
-        int num;
-        if (args.SearchString.Length >= 6 && int.TryParse(args.SearchString, out num)) {
+        if (args.SearchString.Length >= 6 && int.TryParse(args.SearchString, out _)) {
           list.Add("wj_birthday LIKE @SearchString");
         }
       }

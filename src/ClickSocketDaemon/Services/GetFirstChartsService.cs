@@ -15,7 +15,7 @@ namespace ClickSocketDaemon.Services
 
         public GetFirstChartsResult GetFirstCharts(GetFirstChartsDto dto)
         {
-            var result = new GetFirstChartsResult(_firstChartRepository.Find(dto)
+            return new GetFirstChartsResult(_firstChartRepository.Find(dto)
                 .Select(res => {
                     var details = new System.Collections.Generic.List<ContentInfo>();
                     System.Action<ContentInfo> add = (args) => {
@@ -45,7 +45,6 @@ namespace ClickSocketDaemon.Services
                         };
                     }
                 }));
-            return result;
         }
     }
 

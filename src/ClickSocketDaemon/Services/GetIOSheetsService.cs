@@ -26,11 +26,11 @@ namespace ClickSocketDaemon.Services
 
             Func<double, string> zeroToNonText = (value) => value == 0 ? "" : value.ToString();
 
-            var result = new GetIOSheetsResult(finds.
+            return new GetIOSheetsResult(finds.
                 Select(res => new IOSheet {
                     Id = res.Auto.ToString(), 
-                    ShortDateText =  cspModCommon.modCommon.sFormat(res.Ymd, "0000-00-00").ToString(),
-                    TimeText =  cspModCommon.modCommon.sFormat(res.Time, "00:00").ToString(),
+                    ShortDateText =  cspModCommon.modCommon.sFormat(res.Ymd, "0000-00-00"),
+                    TimeText =  cspModCommon.modCommon.sFormat(res.Time, "00:00"),
                     Shift = res.Shift,
                     Writer =res.Nurse,
                     Intake = new IntakeInfo {
@@ -66,8 +66,6 @@ namespace ClickSocketDaemon.Services
                         Etc =  zeroToNonText.Invoke( res.OutEtc)
                     },
                 }));
-
-            return result;
         }
 
     }

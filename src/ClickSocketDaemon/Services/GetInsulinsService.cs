@@ -30,7 +30,7 @@ namespace ClickSocketDaemon.Services
                         group res by res.Ymd;
             using (var findMember = new FindMember())
             {
-                var result = new GetInsulinsResult(query.Select(gr =>
+                return new GetInsulinsResult(query.Select(gr =>
                 {
                     var firstItem = gr.First();
                     var details = gr.Select(res => new InsulinDetail
@@ -41,7 +41,7 @@ namespace ClickSocketDaemon.Services
                         Memo = res.Memo,
                         Name = res.Myung,
                         Part = res.Part,
-                        TimeText = cspModCommon.modCommon.sFormat(res.Time.PadLeft(4).Substring(0, 4), "00:00").ToString(),
+                        TimeText = cspModCommon.modCommon.sFormat(res.Time.PadLeft(4).Substring(0, 4), "00:00"),
                         Urine = res.Urine,
                         Volume = res.Volume.ToString()
                     });
@@ -49,13 +49,11 @@ namespace ClickSocketDaemon.Services
                     return new Insulin
                     {
                         Id = gr.Key,
-                        WriteDateShortText = $"{ cspModCommon.modCommon.sFormat(gr.Key, "0000-00-00")}",
+                        WriteDateShortText = cspModCommon.modCommon.sFormat(gr.Key, "0000-00-00"),
                         ManagerName = findMember.GetNameById(firstItem.Inuser),
                         Details = details.ToList()
                     };
                 }));
-
-                return result;
             }
         }
     }

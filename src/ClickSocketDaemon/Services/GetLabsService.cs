@@ -38,10 +38,7 @@ namespace ClickSocketDaemon.Services
             {
                 var ymd = gum.Ymd?.Substring(0, 6);
 
-                string chLaTableName1 = $"ch{ymd}";
-                string chLaTableName2 = $"la{ymd}";
-
-                var chlas = _chLaRepository.GetChLaJoinedList(chLaTableName1, chLaTableName2, gum.Auto, gum.Chart, gum.Ymd, gum.SebuGubun);
+                var chlas = _chLaRepository.GetChLaJoinedList($"ch{ymd}", $"la{ymd}", gum.Auto, gum.Chart, gum.Ymd, gum.SebuGubun);
 
                 var laDetails = new List<LabDetail>();
                 foreach(var chla in chlas)

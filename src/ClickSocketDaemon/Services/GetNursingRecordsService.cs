@@ -14,7 +14,7 @@ namespace ClickSocketDaemon.Services
             var finds = cspModCommon.NsData.GetList("ns_auto, ns_ymd, ns_time, ns_nurse, ns_neyong1, ns_neyong2"
                 , $"{searchQuery} AND ns_chart = '{EscapeSql(dto.ChartNo)}' AND ns_ymd >= '{ EscapeSql(dto.StartYmd) }' AND ns_ymd <= '{ EscapeSql(dto.EndYmd) }' AND ns_dc <> '1' ORDER BY ns_ymd DESC, ns_time DESC LIMIT { dto.PageStartIndex }, { dto.Count }", false);
 
-            var result = new GetNursingRecordsResult(finds.Select(ns =>
+            return new GetNursingRecordsResult(finds.Select(ns =>
             {
                 var details = new System.Collections.Generic.List<NursingDetail>();
                 if (!string.IsNullOrWhiteSpace(ns.neyong1))
@@ -30,8 +30,6 @@ namespace ClickSocketDaemon.Services
                     Details = details
                 };
             }));
-
-            return result;
         }
 
         private static string EscapeSql(string value)

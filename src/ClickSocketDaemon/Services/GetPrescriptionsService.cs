@@ -55,7 +55,7 @@ namespace ClickSocketDaemon.Services
 
             var findDoctor = new cspModCommon.DoctorData.Find(cspModCommon.DoctorFindType.Query);
            
-            var result = new GetPrescriptionsResult(query.Select(grp => {
+            return new GetPrescriptionsResult(query.Select(grp => {
                 var id = string.Join("|", grp.Key.Ymd, grp.Key.Saup, grp.Key.Weibgu, grp.Key.Yuhyung, grp.Key.Jinchal);
                 
                 return new Prescription
@@ -105,8 +105,6 @@ namespace ClickSocketDaemon.Services
                     }).ToList()
                 };
             }));
-            
-            return result;
         }
     }
 }

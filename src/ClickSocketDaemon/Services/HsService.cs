@@ -158,8 +158,7 @@ namespace ClickSocketDaemon.Services
 
         public void StartClientProxy() 
         {
-            var instance = new ClientProxyManager();
-            instance.Run();
+            new ClientProxyManager().Run();
         }
 
         private IEnumerable<SocketIOType> GetUseSocketTypes(HsUser user)

@@ -101,8 +101,7 @@ namespace ClickSocketDaemon.Services
                 Ptseq = Patient.PostalCode.Length == 6 ? 0 : 1
             };
 
-            var newAuto = _wjRepository.Save(wj);
-            wj.Auto = newAuto;
+            wj.Auto = _wjRepository.Save(wj);
 
             return wj;
         }
@@ -126,8 +125,7 @@ namespace ClickSocketDaemon.Services
 
         private Bh SaveBh(Bh bh)
         {
-            var bhAuto = _bhRepository.Save(bh);
-            bh.Auto = bhAuto;
+            bh.Auto = _bhRepository.Save(bh);
 
             return bh;
         }
@@ -175,8 +173,7 @@ namespace ClickSocketDaemon.Services
             }
 
             var jd = CreateJd(wj, bh, gongsang: gongsang);
-            var jdAuto = _jdRepository.Save(jd);
-            jd.Auto = jdAuto;
+            jd.Auto = _jdRepository.Save(jd);
 
             return jd;
         }

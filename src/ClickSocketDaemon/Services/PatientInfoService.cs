@@ -49,12 +49,12 @@ namespace ClickSocketDaemon.Services
 
         private string FormatDateShortText(string ymd)
         {
-            return $"{modCommon.sFormat(ymd, "0000-00-00")}";
+            return modCommon.sFormat(ymd, "0000-00-00");
         }
 
         private string FormatTimeToHm(string time)
         {
-            return $"{modCommon.sFormat(time?.PadLeft(4)?.Substring(0, 4), "00:00")}";
+            return modCommon.sFormat(time?.PadLeft(4)?.Substring(0, 4), "00:00");
         }
 
         private string GetUserNameById(string id)
@@ -156,7 +156,7 @@ namespace ClickSocketDaemon.Services
                     Content = res.progress,
                     ManagerName = res.opername,
                     Name = res.ysmyung,
-                    WriteDateFullText = $"{modCommon.sFormat(res.ymd, "0000-00-00")}"
+                    WriteDateFullText = modCommon.sFormat(res.ymd, "0000-00-00")
                 })
                 .ToList();
         }

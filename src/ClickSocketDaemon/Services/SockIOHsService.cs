@@ -39,12 +39,10 @@ namespace ClickSocketDaemon.Services
             _sock.OnSaveCancer += _sock_OnSaveCancer;
             _sock.OnGetCancer += _sock_OnGetCancer;
 
-            string url = @"https://sock.questionnaire-relay.example/hs";
-            IOLSetting settings = new IOLSetting
+            await _sock.Connect(new IOLSetting
             {
-                Url = url,
-            };
-            await _sock.Connect(settings);
+                Url = @"https://sock.questionnaire-relay.example/hs",
+            });
         }
 
         /// <summary>
@@ -57,10 +55,6 @@ namespace ClickSocketDaemon.Services
 
             this.Callback("문진표 저장", () =>
             {
-                var h = dto.History;
-                var s = dto.Smoking;
-                var d = dto.Drink;
-                var a = dto.Activity;
                 var (Gq, Dp, Cog) = ConvertSerializes(dto);
 
                 var saver = new chsMain.Shareds.SaveManager();

@@ -111,8 +111,7 @@ namespace ClickSocketDaemon.Services
 
             foreach (var vs in updateVss)
             {
-                var originalData = AutoMapperConfig.MapSingle<SocketIOLib.WebApp.Dto.Vs, Vs>(vs);
-                _vsRepository.Update(originalData);
+                _vsRepository.Update(AutoMapperConfig.MapSingle<SocketIOLib.WebApp.Dto.Vs, Vs>(vs));
 
                 SaveLog(SaveLogKind.TYPE_UPDATE, dto.UserId, vs.Auto);
             }

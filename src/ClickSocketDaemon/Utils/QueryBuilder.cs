@@ -11,8 +11,7 @@ namespace ClickSocketDaemon.Utils
             var queries = new List<string>();
             foreach (string word in words)
             {
-                var query = callback.Invoke(modCommon.SqlStr(word));
-                queries.Add(query);
+                queries.Add(callback.Invoke(modCommon.SqlStr(word)));
             }
             if (queries.Count <= 0)
                 return "";

@@ -13,12 +13,10 @@ namespace ClickSocketDaemon.Utils
 
         public static HsAccount GetHsAccount()
         {
-            var id = BaseListData.SocketDaemon.ID;
-            var pw = BaseListData.SocketDaemon.PW;
             return new HsAccount
             {
-                Id = id,
-                Pw = pw,
+                Id = BaseListData.SocketDaemon.ID,
+                Pw = BaseListData.SocketDaemon.PW,
             };
         }
     }

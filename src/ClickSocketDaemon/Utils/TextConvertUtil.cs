@@ -7,7 +7,7 @@ namespace ClickSocketDaemon.Utils
 
         private static int GetSaupIndex(string saup)
         {
-            var result = int.TryParse(saup, out int saupInt);
+            int.TryParse(saup, out int saupInt);
             if (saupInt == 0)
                 saupInt = 1;
             return saupInt;

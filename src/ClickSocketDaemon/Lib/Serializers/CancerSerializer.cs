@@ -125,7 +125,7 @@ namespace ClickSocketDaemon.Lib.Serializers
 
         public GetCancerResult Deserialize(ExamCancerQuestionnaireModel model)
         {
-            var result = new GetCancerResult
+            return new GetCancerResult
             {
                 N1 = new ICancerN1
                 {
@@ -270,8 +270,6 @@ namespace ClickSocketDaemon.Lib.Serializers
                 N14 = model.Sel14,
                 N15 = model.Sel15,
             };
-
-            return result;
         }
     }
 }

@@ -125,76 +125,76 @@ namespace ClickSocketDaemon.Lib.Serializers
                 {
                     Soju = new DrinkingFrequency
                     {
-                        Cup = (gen.Sojuj7_1 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Sojuj7_1))),
-                        Can = (gen.Sojuc7_1 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Sojuc7_1))),
-                        Bottle = (gen.Sojub7_1 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Sojub7_1))),
-                        Cc = (gen.Sojucc7_1 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Sojucc7_1))),
+                        Cup = (gen.Sojuj7_1 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Sojuj7_1))),
+                        Can = (gen.Sojuc7_1 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Sojuc7_1))),
+                        Bottle = (gen.Sojub7_1 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Sojub7_1))),
+                        Cc = (gen.Sojucc7_1 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Sojucc7_1))),
                     },
                     Beer = new DrinkingFrequency
                     {
-                        Cup = (gen.Beerj7_1 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Beerj7_1))),
-                        Can = (gen.Beerc7_1 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Beerc7_1))),
-                        Bottle = (gen.Beerb7_1 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Beerb7_1))),
-                        Cc = (gen.Beercc7_1 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Beercc7_1))),
+                        Cup = (gen.Beerj7_1 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Beerj7_1))),
+                        Can = (gen.Beerc7_1 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Beerc7_1))),
+                        Bottle = (gen.Beerb7_1 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Beerb7_1))),
+                        Cc = (gen.Beercc7_1 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Beercc7_1))),
                     },
                     Wine = new DrinkingFrequency
                     {
-                        Cup = (gen.Winej7_1 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Winej7_1))),
-                        Can = (gen.Winec7_1 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Winec7_1))),
-                        Bottle = (gen.Wineb7_1 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Wineb7_1))),
-                        Cc = (gen.Winecc7_1 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Winecc7_1))),
+                        Cup = (gen.Winej7_1 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Winej7_1))),
+                        Can = (gen.Winec7_1 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Winec7_1))),
+                        Bottle = (gen.Wineb7_1 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Wineb7_1))),
+                        Cc = (gen.Winecc7_1 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Winecc7_1))),
                     },
                     Makgeolli = new DrinkingFrequency
                     {
-                        Cup = (gen.Makgeollij7_1 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Makgeollij7_1))),
-                        Can = (gen.Makgeollic7_1 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Makgeollic7_1))),
-                        Bottle = (gen.Makgeollib7_1 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Makgeollib7_1))),
-                        Cc = (gen.Makgeollicc7_1 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Makgeollicc7_1))),
+                        Cup = (gen.Makgeollij7_1 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Makgeollij7_1))),
+                        Can = (gen.Makgeollic7_1 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Makgeollic7_1))),
+                        Bottle = (gen.Makgeollib7_1 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Makgeollib7_1))),
+                        Cc = (gen.Makgeollicc7_1 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Makgeollicc7_1))),
                     },
                     Liquor = new DrinkingFrequency
                     {
-                        Cup = (gen.Whiskeyj7_1 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Whiskeyj7_1))),
-                        Can = (gen.Whiskeyc7_1 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Whiskeyc7_1))),
-                        Bottle = (gen.Whiskeyb7_1 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Whiskeyb7_1))),
-                        Cc = (gen.Whiskeycc7_1 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Whiskeycc7_1))),
+                        Cup = (gen.Whiskeyj7_1 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Whiskeyj7_1))),
+                        Can = (gen.Whiskeyc7_1 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Whiskeyc7_1))),
+                        Bottle = (gen.Whiskeyb7_1 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Whiskeyb7_1))),
+                        Cc = (gen.Whiskeycc7_1 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Whiskeycc7_1))),
                     }
                 };
                 q.Drink.N7_2 = new DrinkingKind
                 {
                     Soju = new DrinkingFrequency
                     {
-                        Cup = (gen.Sojuj7_2 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Sojuj7_2))),
-                        Can = (gen.Sojuc7_2 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Sojuc7_2))),
-                        Bottle = (gen.Sojub7_2 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Sojub7_2))),
-                        Cc = (gen.Sojucc7_2 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Sojucc7_2))),
+                        Cup = (gen.Sojuj7_2 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Sojuj7_2))),
+                        Can = (gen.Sojuc7_2 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Sojuc7_2))),
+                        Bottle = (gen.Sojub7_2 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Sojub7_2))),
+                        Cc = (gen.Sojucc7_2 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Sojucc7_2))),
                     },
                     Beer = new DrinkingFrequency
                     {
-                        Cup = (gen.Beerj7_2 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Beerj7_2))),
-                        Can = (gen.Beerc7_2 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Beerc7_2))),
-                        Bottle = (gen.Beerb7_2 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Beerb7_2))),
-                        Cc = (gen.Beercc7_2 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Beercc7_2))),
+                        Cup = (gen.Beerj7_2 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Beerj7_2))),
+                        Can = (gen.Beerc7_2 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Beerc7_2))),
+                        Bottle = (gen.Beerb7_2 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Beerb7_2))),
+                        Cc = (gen.Beercc7_2 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Beercc7_2))),
                     },
                     Wine = new DrinkingFrequency
                     {
-                        Cup = (gen.Winej7_2 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Winej7_2))),
-                        Can = (gen.Winec7_2 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Winec7_2))),
-                        Bottle = (gen.Wineb7_2 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Wineb7_2))),
-                        Cc = (gen.Winecc7_2 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Winecc7_2))),
+                        Cup = (gen.Winej7_2 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Winej7_2))),
+                        Can = (gen.Winec7_2 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Winec7_2))),
+                        Bottle = (gen.Wineb7_2 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Wineb7_2))),
+                        Cc = (gen.Winecc7_2 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Winecc7_2))),
                     },
                     Makgeolli = new DrinkingFrequency
                     {
-                        Cup = (gen.Makgeollij7_2 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Makgeollij7_2))),
-                        Can = (gen.Makgeollic7_2 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Makgeollic7_2))),
-                        Bottle = (gen.Makgeollib7_2 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Makgeollib7_2))),
-                        Cc = (gen.Makgeollicc7_2 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Makgeollicc7_2))),
+                        Cup = (gen.Makgeollij7_2 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Makgeollij7_2))),
+                        Can = (gen.Makgeollic7_2 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Makgeollic7_2))),
+                        Bottle = (gen.Makgeollib7_2 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Makgeollib7_2))),
+                        Cc = (gen.Makgeollicc7_2 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Makgeollicc7_2))),
                     },
                     Liquor = new DrinkingFrequency
                     {
-                        Cup = (gen.Whiskeyj7_2 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Whiskeyj7_2))),
-                        Can = (gen.Whiskeyc7_2 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Whiskeyc7_2))),
-                        Bottle = (gen.Whiskeyb7_2 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Whiskeyb7_2))),
-                        Cc = (gen.Whiskeycc7_2 == null ? (int?)null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Whiskeycc7_2))),
+                        Cup = (gen.Whiskeyj7_2 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Whiskeyj7_2))),
+                        Can = (gen.Whiskeyc7_2 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Whiskeyc7_2))),
+                        Bottle = (gen.Whiskeyb7_2 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Whiskeyb7_2))),
+                        Cc = (gen.Whiskeycc7_2 == null ? null : ConvertUtil.ZeroToNull(ConvertUtil.ToInt(gen.Whiskeycc7_2))),
                     }
                 };
             }
